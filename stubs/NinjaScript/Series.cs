@@ -1,0 +1,66 @@
+// Stand-in for the platform's bar series: values indexed by bars ago from the bar being processed.
+using System;
+using System.Collections.Generic;
+
+namespace NinjaTrader.NinjaScript
+{
+	public interface ISeries<T>
+	{
+		T this[int barsAgo] { get; }
+	}
+
+	public class Series<T> : ISeries<T>
+	{
+		readonly NinjaScriptBase owner;
+		readonly List<T> values = new List<T>();
+		readonly List<bool> isSet = new List<bool>();
+
+		public Series(NinjaScriptBase owner) { this.owner = owner; }
+
+		public T this[int barsAgo]
+		{
+			get { int i = Index(barsAgo); return i < values.Count ? values[i] : default(T); }
+			set
+			{
+				int i = Index(barsAgo);
+				while (values.Count <= i) { values.Add(default(T)); isSet.Add(false); }
+				values[i] = value;
+				isSet[i] = true;
+			}
+		}
+
+		public bool IsValidDataPoint(int barsAgo)
+		{
+			int i = Index(barsAgo);
+			return i < isSet.Count && isSet[i];
+		}
+
+		int Index(int barsAgo)
+		{
+			int i = owner.CurrentBar - barsAgo;
+			if (barsAgo < 0 || i < 0)
+				throw new ArgumentOutOfRangeException(nameof(barsAgo), "bar " + owner.CurrentBar + ": " + barsAgo + " bars ago is outside the data");
+			return i;
+		}
+	}
+
+	/// <summary>One field of the loaded bars (Open, High, Low, Close, Volume or Time).</summary>
+	internal class BarSeries<T> : ISeries<T>
+	{
+		readonly ScriptRun run;
+		readonly IList<T> data;
+
+		public BarSeries(ScriptRun run, IList<T> data) { this.run = run; this.data = data; }
+
+		public T this[int barsAgo]
+		{
+			get
+			{
+				int i = run.CurrentBar - barsAgo;
+				if (barsAgo < 0 || i < 0)
+					throw new ArgumentOutOfRangeException(nameof(barsAgo), "bar " + run.CurrentBar + ": " + barsAgo + " bars ago is outside the data");
+				return data[i];
+			}
+		}
+	}
+}
