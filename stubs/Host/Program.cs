@@ -4,6 +4,7 @@
 //
 //   mono NinjaScript.exe <ScriptClassName> <barsFile> [options] [Property=Value ...]
 //   options: --instrument NAME  --type Stock|Future|Option|Index  --tick-size X  --point-value X  --plots
+//            --realtime-from N (bars from index N on are played in State.Realtime)
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -41,7 +42,7 @@ namespace NinjaTrader.Host
 			}
 			if (positional.Count != 2)
 			{
-				output.WriteLine("usage: NinjaScript.exe <ScriptClassName> <barsFile> [--instrument NAME] [--type TYPE] [--tick-size X] [--point-value X] [--plots] [Property=Value ...]");
+				output.WriteLine("usage: NinjaScript.exe <ScriptClassName> <barsFile> [--instrument NAME] [--type TYPE] [--tick-size X] [--point-value X] [--plots] [--realtime-from N] [Property=Value ...]");
 				return 2;
 			}
 
@@ -80,11 +81,17 @@ namespace NinjaTrader.Host
 
 			script.SetState(State.DataLoaded);
 			script.SetState(State.Historical);
+			int realtimeFrom = int.Parse(Option(options, "--realtime-from", int.MaxValue.ToString()));
 			for (int bar = 0; bar < run.Times.Count; bar++)
 			{
 				run.CurrentBar = bar;
 				try
 				{
+					if (bar == realtimeFrom)
+					{
+						script.SetState(State.Transition);
+						script.SetState(State.Realtime);
+					}
 					script.Update();
 				}
 				catch (Exception e)
@@ -97,6 +104,7 @@ namespace NinjaTrader.Host
 					run.Event("plots " + string.Join(" ", script.PlotNames.Select((name, i) => script.Values[i].IsValidDataPoint(0) ? name + "=" + script.Values[i][0].ToString("0.######", CultureInfo.InvariantCulture) : null).Where(s => s != null)));
 			}
 			script.SetState(State.Terminated);
+			script.Report();
 			return 0;
 		}
 

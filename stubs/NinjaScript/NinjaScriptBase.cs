@@ -96,8 +96,14 @@ namespace NinjaTrader.NinjaScript
 		{
 			foreach (var indicator in HostedIndicators)
 				indicator.Update();
+			BeforeBarUpdate();
 			OnBarUpdate();
 		}
+
+		internal virtual void BeforeBarUpdate() { }
+
+		/// <summary>What the script did, printed at the end of the run.</summary>
+		internal virtual void Report() { }
 
 		/// <summary>Hands an indicator created by a factory method to the host, walking it to this script's state.</summary>
 		internal T HostIndicator<T>(T indicator, ISeries<double> input) where T : NinjaScriptBase

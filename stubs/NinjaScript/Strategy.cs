@@ -1,7 +1,292 @@
-// Stand-in for the platform's strategy base.
+// Stand-in for the platform's strategy base: its settings as plain values and a managed-order simulation.
+// A market order fills at the next bar's open; stop, limit and MIT orders fill when a later bar's price path
+// (open, the nearer extreme, the other extreme, close) reaches their price, at the open if it gapped through.
+// A stop loss and profit target set for an entry signal are placed when that entry fills, and an exit
+// order is cancelled once nothing is left of the entries it exits.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using NinjaTrader.Cbi;
+
 namespace NinjaTrader.NinjaScript
 {
-	public abstract class StrategyBase : NinjaScriptBase { }
+	public enum EntryHandling { AllEntries }
+	public enum MaximumBarsLookBack { TwoHundredFiftySix }
+	public enum OrderFillResolution { Standard }
+	public enum StartBehavior { WaitUntilFlat }
+	public enum RealtimeErrorHandling { StopCancelClose }
+	public enum StopTargetHandling { PerEntryExecution }
+	public enum CalculationMode { Ticks, Price }
+
+	public abstract class StrategyBase : NinjaScriptBase
+	{
+		/// <summary>An entry fill and what is left of it.</summary>
+		class Entry
+		{
+			public Order Order;
+			public int Remaining;
+			public bool IsLong { get { return Order.OrderAction == OrderAction.Buy; } }
+		}
+
+		class ExitSetting
+		{
+			public CalculationMode Mode;
+			public double Value;
+			public bool IsMIT;
+		}
+
+		readonly List<Order> working = new List<Order>();
+		readonly List<Entry> entries = new List<Entry>();
+		readonly Dictionary<string, ExitSetting> stopLosses = new Dictionary<string, ExitSetting>();
+		readonly Dictionary<string, ExitSetting> profitTargets = new Dictionary<string, ExitSetting>();
+		readonly List<string> trades = new List<string>();
+		int orderCount, executionCount;
+		double[] path;
+
+		public int EntriesPerDirection { get; set; } = 1;
+		public EntryHandling EntryHandling { get; set; }
+		public bool IsExitOnSessionCloseStrategy { get; set; }
+		public int ExitOnSessionCloseSeconds { get; set; }
+		public bool IsFillLimitOnTouch { get; set; }
+		public MaximumBarsLookBack MaximumBarsLookBack { get; set; }
+		public OrderFillResolution OrderFillResolution { get; set; }
+		public int Slippage { get; set; }
+		public StartBehavior StartBehavior { get; set; }
+		public TimeInForce TimeInForce { get; set; }
+		public bool TraceOrders { get; set; }
+		public RealtimeErrorHandling RealtimeErrorHandling { get; set; }
+		public StopTargetHandling StopTargetHandling { get; set; }
+		public int BarsRequiredToTrade { get; set; }
+		public bool IsInstantiatedOnEachOptimizationIteration { get; set; }
+		public int DefaultQuantity { get; set; } = 1;
+
+		public Position Position { get; } = new Position();
+
+		protected virtual void OnOrderUpdate(Order order, double limitPrice, double stopPrice, int quantity, int filled, double averageFillPrice, OrderState orderState, DateTime time, ErrorCode error, string nativeError) { }
+		protected virtual void OnExecutionUpdate(Execution execution, string executionId, double price, int quantity, MarketPosition marketPosition, string orderId, DateTime time) { }
+		protected virtual void OnPositionUpdate(Position position, double averagePrice, int quantity, MarketPosition marketPosition) { }
+
+		#region Entries and exits
+		public Order EnterLong(int quantity, string signalName) { return Enter(OrderAction.Buy, quantity, signalName); }
+		public Order EnterShort(int quantity, string signalName) { return Enter(OrderAction.SellShort, quantity, signalName); }
+
+		public void SetStopLoss(string fromEntrySignal, CalculationMode mode, double value, bool isSimulatedStop) { SetExit(stopLosses, fromEntrySignal, mode, value, false); }
+		public void SetProfitTarget(string fromEntrySignal, CalculationMode mode, double value, bool isMIT) { SetExit(profitTargets, fromEntrySignal, mode, value, isMIT); }
+
+		Order Enter(OrderAction action, int quantity, string signalName)
+		{
+			bool isLong = action == OrderAction.Buy;
+			int sameDirection = entries.Count(e => e.IsLong == isLong) + working.Count(o => o.IsEntry && (o.OrderAction == OrderAction.Buy) == isLong);
+			if (sameDirection >= EntriesPerDirection)
+			{
+				Run.Event("ignored " + action + " '" + signalName + "': EntriesPerDirection " + EntriesPerDirection + " reached");
+				return null;
+			}
+			// Reversal: an entry against the position first closes it.
+			if (entries.Any(e => e.IsLong != isLong))
+				Submit(isLong ? OrderAction.BuyToCover : OrderAction.Sell, OrderType.Market, Position.Quantity, 0, "Close position", "", null);
+			return Submit(action, OrderType.Market, quantity, 0, signalName, "", null);
+		}
+
+		Order Submit(OrderAction action, OrderType type, int quantity, double price, string name, string fromEntrySignal, Entry forEntry)
+		{
+			var order = new Order
+			{
+				OrderId = (++orderCount).ToString(CultureInfo.InvariantCulture), OrderAction = action, OrderType = type, Quantity = quantity,
+				Price = price, Name = name, FromEntrySignal = fromEntrySignal, ForEntry = forEntry, Time = Time[0], OrderState = OrderState.Working,
+				From = position,
+			};
+			working.Add(order);
+			Notify(order);
+			return order;
+		}
+
+		void Notify(Order order)
+		{
+			Run.Event("order " + order);
+			OnOrderUpdate(order, order.OrderType == OrderType.Limit || order.OrderType == OrderType.MIT ? order.Price : 0, order.OrderType == OrderType.StopMarket ? order.Price : 0,
+				order.Quantity, order.Filled, order.AverageFillPrice, order.OrderState, Time[0], ErrorCode.NoError, "");
+		}
+
+		void Cancel(Order order)
+		{
+			working.Remove(order);
+			order.OrderState = OrderState.Cancelled;
+			Notify(order);
+		}
+
+		void SetExit(Dictionary<string, ExitSetting> settings, string fromEntrySignal, CalculationMode mode, double value, bool isMIT)
+		{
+			var setting = settings[fromEntrySignal] = new ExitSetting { Mode = mode, Value = value, IsMIT = isMIT };
+			bool isStop = settings == stopLosses;
+			// Working stops and targets of open entries follow the new setting.
+			foreach (var order in working.Where(o => o.ForEntry != null && (o.OrderType == OrderType.StopMarket) == isStop).ToList())
+			{
+				var entry = (Entry)order.ForEntry;
+				if (fromEntrySignal == "" || entry.Order.Name == fromEntrySignal)
+					Change(order, ExitPrice(entry, setting, isStop));
+			}
+		}
+
+		void Change(Order order, double price)
+		{
+			order.Price = price;
+			order.From = position;
+			Notify(order);
+		}
+
+		double ExitPrice(Entry entry, ExitSetting setting, bool isStop)
+		{
+			if (setting.Mode == CalculationMode.Price)
+				return setting.Value;
+			int away = entry.IsLong == isStop ? -1 : 1;
+			return entry.Order.AverageFillPrice + away * setting.Value * TickSize;
+		}
+
+		/// <summary>What is left of the entries that an exit order exits.</summary>
+		IEnumerable<Entry> ExitedBy(Order exit)
+		{
+			bool isLong = exit.OrderAction == OrderAction.Sell;
+			return entries.Where(e => e.IsLong == isLong && (exit.ForEntry != null ? e == exit.ForEntry : exit.FromEntrySignal == "" || e.Order.Name == exit.FromEntrySignal));
+		}
+		#endregion
+
+		#region Fills
+		/// <summary>Where the price is on the current bar's path: 0 at the open, growing with each tick of travel.</summary>
+		double position;
+
+		/// <summary>Fills the working orders that the new bar reaches, before the script sees the bar.</summary>
+		internal override void BeforeBarUpdate()
+		{
+			double open = Open[0], high = High[0], low = Low[0];
+			path = high - open <= open - low ? new[] { open, high, low, Close[0] } : new[] { open, low, high, Close[0] };
+			position = 0;
+			foreach (var order in working.ToList())
+				order.From = 0;
+			foreach (var order in working.Where(o => o.OrderType == OrderType.Market).ToList())
+				if (working.Contains(order))
+					Fill(order, open);
+			while (true)
+			{
+				Order next = null;
+				double at = double.MaxValue, price = 0;
+				foreach (var order in working.Where(o => o.OrderType != OrderType.Market))
+					if (Reaches(order, out double p, out double fill) && p < at)
+					{
+						next = order; at = p; price = fill;
+					}
+				if (next == null)
+					break;
+				position = at;
+				Fill(next, price);
+			}
+			position = path.Zip(path.Skip(1), (a, b) => Math.Abs(b - a)).Sum();
+		}
+
+		/// <summary>The first point on the path, after the order was placed, where the price reaches it.</summary>
+		bool Reaches(Order order, out double at, out double fill)
+		{
+			bool up = order.IsBuy == (order.OrderType == OrderType.StopMarket);
+			Func<double, bool> hit = p => up ? p >= order.Price : p <= order.Price;
+			double s = 0;
+			for (int k = 0; k < 3; k++)
+			{
+				double a = path[k], b = path[k + 1], length = Math.Abs(b - a);
+				if (s + length >= order.From)
+				{
+					double start = Math.Max(s, order.From), startPrice = a + Math.Sign(b - a) * (start - s);
+					if (hit(startPrice))
+					{
+						at = start; fill = startPrice;
+						return true;
+					}
+					if (hit(b))
+					{
+						at = s + Math.Abs(order.Price - a); fill = order.Price;
+						return true;
+					}
+				}
+				s += length;
+			}
+			at = fill = 0;
+			return false;
+		}
+
+		void Fill(Order order, double price)
+		{
+			var exited = order.IsEntry ? null : ExitedBy(order).ToList();
+			int quantity = order.IsEntry ? order.Quantity : Math.Min(order.Quantity, exited.Sum(e => e.Remaining));
+			if (quantity == 0)
+			{
+				Cancel(order);
+				return;
+			}
+			working.Remove(order);
+			order.Filled = quantity;
+			order.AverageFillPrice = price;
+			order.OrderState = OrderState.Filled;
+			Notify(order);
+
+			if (order.IsEntry)
+			{
+				var entry = new Entry { Order = order, Remaining = quantity };
+				entries.Add(entry);
+				Protect(entry, stopLosses, true);
+				Protect(entry, profitTargets, false);
+			}
+			else
+			{
+				int left = quantity;
+				foreach (var entry in exited)
+				{
+					int closed = Math.Min(left, entry.Remaining);
+					if (closed == 0)
+						break;
+					entry.Remaining -= closed;
+					left -= closed;
+					double ticks = (price - entry.Order.AverageFillPrice) / TickSize * (entry.IsLong ? 1 : -1);
+					trades.Add("trade '" + entry.Order.Name + "' " + (entry.IsLong ? "Long" : "Short") + " " + closed + " @ " + Text(entry.Order.AverageFillPrice)
+						+ " -> '" + order.Name + "' @ " + Text(price) + " ticks=" + Text(Math.Round(ticks, 4)));
+				}
+				entries.RemoveAll(e => e.Remaining == 0);
+				foreach (var orphan in working.Where(o => !o.IsEntry && !ExitedBy(o).Any()).ToList())
+					Cancel(orphan);
+			}
+
+			Position.MarketPosition = entries.Count == 0 ? MarketPosition.Flat : entries[0].IsLong ? MarketPosition.Long : MarketPosition.Short;
+			Position.Quantity = entries.Sum(e => e.Remaining);
+			Position.AveragePrice = Position.Quantity == 0 ? 0 : entries.Sum(e => e.Remaining * e.Order.AverageFillPrice) / Position.Quantity;
+
+			var execution = new Execution
+			{
+				ExecutionId = (++executionCount).ToString(CultureInfo.InvariantCulture), Order = order, Price = price, Quantity = quantity, Time = Time[0],
+				MarketPosition = order.IsBuy ? MarketPosition.Long : MarketPosition.Short,
+			};
+			Run.Event("fill " + execution);
+			OnExecutionUpdate(execution, execution.ExecutionId, price, quantity, execution.MarketPosition, order.OrderId, execution.Time);
+			OnPositionUpdate(Position, Position.AveragePrice, Position.Quantity, Position.MarketPosition);
+		}
+
+		/// <summary>Places the stop loss or profit target set for the entry's signal name (or for all entries).</summary>
+		void Protect(Entry entry, Dictionary<string, ExitSetting> settings, bool isStop)
+		{
+			if (!settings.TryGetValue(entry.Order.Name, out var setting) && !settings.TryGetValue("", out setting))
+				return;
+			Submit(entry.IsLong ? OrderAction.Sell : OrderAction.BuyToCover, isStop ? OrderType.StopMarket : setting.IsMIT ? OrderType.MIT : OrderType.Limit,
+				entry.Remaining, ExitPrice(entry, setting, isStop), isStop ? "Stop loss" : "Profit target", entry.Order.Name, entry);
+		}
+
+		static string Text(double value) { return value.ToString(CultureInfo.InvariantCulture); }
+
+		internal override void Report()
+		{
+			foreach (var trade in trades)
+				Run.Out.WriteLine(trade);
+			Run.Out.WriteLine("trades: " + trades.Count);
+		}
+		#endregion
+	}
 }
 
 namespace NinjaTrader.Gui.NinjaScript

@@ -122,3 +122,24 @@ namespace System.Windows.Threading
 namespace System.Windows.Shell { }
 namespace System.Windows.Media.Animation { }
 namespace System.Windows.Controls.Primitives { }
+
+namespace NinjaTrader.Gui.Chart
+{
+	using System.Windows;
+	using System.Windows.Controls;
+
+	/// <summary>A chart window: its tabs and its named parts (the Chart Trader control among them).</summary>
+	public class Chart : Window
+	{
+		public TabControl MainTabControl { get; } = new TabControl();
+		public List<FrameworkElement> Parts { get; } = new List<FrameworkElement>();
+		public object FindFirst(string name) { return Parts.Find(p => p.Name == name); }
+	}
+
+	public class ChartTab : FrameworkElement
+	{
+		public ChartControl ChartControl { get; set; }
+	}
+
+	public class ChartTrader : ContentControl { }
+}

@@ -19,6 +19,29 @@ namespace NinjaScript.Tests
 			return path;
 		}
 
+		/// <summary>
+		/// Bars that walk from 100 in straight legs of (bars, move): each bar opens at the last close, closes on the
+		/// leg rounded to a 0.25 tick, and reaches a tick beyond its open and close.
+		/// </summary>
+		public static IEnumerable<double[]> Legs(params (int Bars, double Move)[] legs)
+		{
+			double level = 100, last = 100;
+			foreach (var leg in legs)
+				for (int k = 0; k < leg.Bars; k++)
+				{
+					level += leg.Move / leg.Bars;
+					double close = Math.Round(level * 4) / 4;
+					yield return new[] { last, Math.Max(last, close) + 0.25, Math.Min(last, close) - 0.25, close };
+					last = close;
+				}
+		}
+
+		/// <summary>The time of bar n in a file written by Bars.</summary>
+		public static string BarTime(int n) { return new DateTime(2026, 12, 7, 8, 30, 0).AddMinutes(n).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture); }
+
+		/// <summary>The bar index of an output line, from its time stamp.</summary>
+		public static int BarOf(string line) { return (int)(DateTime.ParseExact(line.Substring(0, 19), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) - new DateTime(2026, 12, 7, 8, 30, 0)).TotalMinutes; }
+
 		/// <summary>A bar with open, high, low and close all at one price.</summary>
 		public static double[] Flat(double price) { return new[] { price, price, price, price }; }
 

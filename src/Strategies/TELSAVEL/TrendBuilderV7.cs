@@ -210,6 +210,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 					if (LinRegIntercept1[0] <= RegressionChannel1.Middle[0])
 					{
 						LRISecondBreakoutLimiterONWATCHSwitch = 0;
+						LRISecondBreakoutLimiterACTUALSwitch = false;
 						Draw.Text(this, "Trender Text_BOlimtreset " + Convert.ToString(CurrentBars[0]), "BOLimReset", 0, Low[0] - 60 * TickSize);
 					}			
 				}
@@ -222,6 +223,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 					if (LinRegIntercept1[0] >= RegressionChannel1.Middle[0])
 					{
 						LRISecondDipLimiterONWATCHSwitch = 0;
+						LRISecondDipLimiterACTUALSwitch = false;
 						Draw.Text(this, "Trender Text_dipreset " + Convert.ToString(CurrentBars[0]), "DipLimReset", 0, High[0] + 60 * TickSize);
 					}			
 				}
@@ -569,7 +571,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 				
 		[NinjaScriptProperty]
 		[Display(Name="WaitXbarsBetweenExecutions", Order=80, GroupName="2. Advanced Use")]
-		private int WaitXbarsBetweenExecutions
+		public int WaitXbarsBetweenExecutions
 		{ get; set; }
 
 		[NinjaScriptProperty]
