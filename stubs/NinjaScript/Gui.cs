@@ -18,3 +18,7 @@ namespace NinjaTrader.Gui.Tools
 		public SimpleFont(string family, double size) { Family = family; Size = size; }
 	}
 }
+
+// Namespaces that the scripts only name in a using.
+namespace NinjaTrader.Gui.SuperDom { }
+namespace NinjaTrader.Core.FloatingPoint { }

@@ -12,8 +12,8 @@ using NinjaTrader.Cbi;
 namespace NinjaTrader.NinjaScript
 {
 	public enum EntryHandling { AllEntries }
-	public enum MaximumBarsLookBack { TwoHundredFiftySix }
-	public enum OrderFillResolution { Standard }
+	public enum MaximumBarsLookBack { TwoHundredFiftySix, Infinite }
+	public enum OrderFillResolution { Standard, High }
 	public enum StartBehavior { WaitUntilFlat }
 	public enum RealtimeErrorHandling { StopCancelClose }
 	public enum StopTargetHandling { PerEntryExecution }
@@ -71,6 +71,10 @@ namespace NinjaTrader.NinjaScript
 		public Order EnterLong(int quantity, string signalName) { return Enter(OrderAction.Buy, quantity, signalName); }
 		public Order EnterShort(int quantity, string signalName) { return Enter(OrderAction.SellShort, quantity, signalName); }
 
+		/// <summary>A market order that closes what is left of the entries named fromEntrySignal.</summary>
+		public Order ExitLong(string fromEntrySignal) { return Exit(OrderAction.Sell, OrderType.Market, 0, 0, "Sell", fromEntrySignal); }
+		public Order ExitShort(string fromEntrySignal) { return Exit(OrderAction.BuyToCover, OrderType.Market, 0, 0, "Buy to cover", fromEntrySignal); }
+
 		public void SetStopLoss(string fromEntrySignal, CalculationMode mode, double value, bool isSimulatedStop) { SetExit(stopLosses, fromEntrySignal, mode, value, false); }
 		public void SetProfitTarget(string fromEntrySignal, CalculationMode mode, double value, bool isMIT) { SetExit(profitTargets, fromEntrySignal, mode, value, isMIT); }
 
@@ -83,10 +87,25 @@ namespace NinjaTrader.NinjaScript
 				Run.Event("ignored " + action + " '" + signalName + "': EntriesPerDirection " + EntriesPerDirection + " reached");
 				return null;
 			}
-			// Reversal: an entry against the position first closes it.
-			if (entries.Any(e => e.IsLong != isLong))
-				Submit(isLong ? OrderAction.BuyToCover : OrderAction.Sell, OrderType.Market, Position.Quantity, 0, "Close position", "", null);
+			// Reversal: an entry against the position first closes what no working exit closes yet.
+			var closing = isLong ? OrderAction.BuyToCover : OrderAction.Sell;
+			int open = entries.Where(e => e.IsLong != isLong).Sum(e => e.Remaining) - working.Where(o => o.OrderAction == closing && o.OrderType == OrderType.Market).Sum(o => o.Quantity);
+			if (open > 0)
+				Submit(closing, OrderType.Market, open, 0, "Close position", "", null);
 			return Submit(action, OrderType.Market, quantity, 0, signalName, "", null);
+		}
+
+		/// <summary>An exit order, for the whole of the entries it exits when quantity is 0; ignored when there is nothing to exit.</summary>
+		Order Exit(OrderAction action, OrderType type, int quantity, double price, string signalName, string fromEntrySignal)
+		{
+			var order = new Order { OrderAction = action, FromEntrySignal = fromEntrySignal };
+			int open = ExitedBy(order).Sum(e => e.Remaining);
+			if (open == 0)
+			{
+				Run.Event("ignored " + action + " " + type + " '" + signalName + "': no open entry '" + fromEntrySignal + "'");
+				return null;
+			}
+			return Submit(action, type, quantity == 0 ? open : Math.Min(quantity, open), price, signalName, fromEntrySignal, null);
 		}
 
 		Order Submit(OrderAction action, OrderType type, int quantity, double price, string name, string fromEntrySignal, Entry forEntry)
@@ -131,6 +150,8 @@ namespace NinjaTrader.NinjaScript
 
 		void Change(Order order, double price)
 		{
+			if (order.Price == price)
+				return;
 			order.Price = price;
 			order.From = position;
 			Notify(order);
