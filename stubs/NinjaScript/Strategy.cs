@@ -75,6 +75,21 @@ namespace NinjaTrader.NinjaScript
 		public Order ExitLong(string fromEntrySignal) { return Exit(OrderAction.Sell, OrderType.Market, 0, 0, "Sell", fromEntrySignal); }
 		public Order ExitShort(string fromEntrySignal) { return Exit(OrderAction.BuyToCover, OrderType.Market, 0, 0, "Buy to cover", fromEntrySignal); }
 
+		public Order ExitLong(string signalName, string fromEntrySignal) { return Exit(OrderAction.Sell, OrderType.Market, 0, 0, signalName, fromEntrySignal); }
+		public Order ExitShort(string signalName, string fromEntrySignal) { return Exit(OrderAction.BuyToCover, OrderType.Market, 0, 0, signalName, fromEntrySignal); }
+
+		/// <summary>Price exits stay working until filled or cancelled.</summary>
+		public Order ExitLongMIT(int barsInProgressIndex, bool isLiveUntilCancelled, int quantity, double price, string signalName, string fromEntrySignal) { return Exit(OrderAction.Sell, OrderType.MIT, quantity, price, signalName, fromEntrySignal); }
+		public Order ExitShortMIT(int barsInProgressIndex, bool isLiveUntilCancelled, int quantity, double price, string signalName, string fromEntrySignal) { return Exit(OrderAction.BuyToCover, OrderType.MIT, quantity, price, signalName, fromEntrySignal); }
+		public Order ExitLongStopMarket(int barsInProgressIndex, bool isLiveUntilCancelled, int quantity, double stopPrice, string signalName, string fromEntrySignal) { return Exit(OrderAction.Sell, OrderType.StopMarket, quantity, stopPrice, signalName, fromEntrySignal); }
+		public Order ExitShortStopMarket(int barsInProgressIndex, bool isLiveUntilCancelled, int quantity, double stopPrice, string signalName, string fromEntrySignal) { return Exit(OrderAction.BuyToCover, OrderType.StopMarket, quantity, stopPrice, signalName, fromEntrySignal); }
+
+		/// <summary>The live order behind an order reference kept from historical processing.</summary>
+		public Order GetRealtimeOrder(Order historicalOrder)
+		{
+			return working.FirstOrDefault(o => o.OrderId == historicalOrder.OrderId) ?? historicalOrder;
+		}
+
 		public void SetStopLoss(string fromEntrySignal, CalculationMode mode, double value, bool isSimulatedStop) { SetExit(stopLosses, fromEntrySignal, mode, value, false); }
 		public void SetProfitTarget(string fromEntrySignal, CalculationMode mode, double value, bool isMIT) { SetExit(profitTargets, fromEntrySignal, mode, value, isMIT); }
 
@@ -95,7 +110,10 @@ namespace NinjaTrader.NinjaScript
 			return Submit(action, OrderType.Market, quantity, 0, signalName, "", null);
 		}
 
-		/// <summary>An exit order, for the whole of the entries it exits when quantity is 0; ignored when there is nothing to exit.</summary>
+		/// <summary>
+		/// An exit order, for the whole of the entries it exits when quantity is 0; ignored when there is nothing to
+		/// exit. One submitted again under the same names while the first is working changes that order.
+		/// </summary>
 		Order Exit(OrderAction action, OrderType type, int quantity, double price, string signalName, string fromEntrySignal)
 		{
 			var order = new Order { OrderAction = action, FromEntrySignal = fromEntrySignal };
@@ -105,7 +123,14 @@ namespace NinjaTrader.NinjaScript
 				Run.Event("ignored " + action + " " + type + " '" + signalName + "': no open entry '" + fromEntrySignal + "'");
 				return null;
 			}
-			return Submit(action, type, quantity == 0 ? open : Math.Min(quantity, open), price, signalName, fromEntrySignal, null);
+			quantity = quantity == 0 ? open : Math.Min(quantity, open);
+			var same = working.FirstOrDefault(o => o.Name == signalName && o.FromEntrySignal == fromEntrySignal && o.OrderAction == action && o.OrderType == type && o.ForEntry == null);
+			if (same != null)
+			{
+				Change(same, price, quantity);
+				return same;
+			}
+			return Submit(action, type, quantity, price, signalName, fromEntrySignal, null);
 		}
 
 		Order Submit(OrderAction action, OrderType type, int quantity, double price, string name, string fromEntrySignal, Entry forEntry)
@@ -144,15 +169,16 @@ namespace NinjaTrader.NinjaScript
 			{
 				var entry = (Entry)order.ForEntry;
 				if (fromEntrySignal == "" || entry.Order.Name == fromEntrySignal)
-					Change(order, ExitPrice(entry, setting, isStop));
+					Change(order, ExitPrice(entry, setting, isStop), order.Quantity);
 			}
 		}
 
-		void Change(Order order, double price)
+		void Change(Order order, double price, int quantity)
 		{
-			if (order.Price == price)
+			if (order.Price == price && order.Quantity == quantity)
 				return;
 			order.Price = price;
+			order.Quantity = quantity;
 			order.From = position;
 			Notify(order);
 		}

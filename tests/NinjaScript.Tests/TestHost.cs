@@ -39,8 +39,12 @@ namespace NinjaScript.Tests
 		/// <summary>The time of bar n in a file written by Bars.</summary>
 		public static string BarTime(int n) { return new DateTime(2026, 12, 7, 8, 30, 0).AddMinutes(n).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture); }
 
-		/// <summary>The bar index of an output line, from its time stamp.</summary>
-		public static int BarOf(string line) { return (int)(DateTime.ParseExact(line.Substring(0, 19), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) - new DateTime(2026, 12, 7, 8, 30, 0)).TotalMinutes; }
+		/// <summary>The bar index of an output line, from its time stamp (-1 for a line without one).</summary>
+		public static int BarOf(string line)
+		{
+			return line.Length >= 19 && DateTime.TryParseExact(line.Substring(0, 19), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var time)
+				? (int)(time - new DateTime(2026, 12, 7, 8, 30, 0)).TotalMinutes : -1;
+		}
 
 		/// <summary>A bar with open, high, low and close all at one price.</summary>
 		public static double[] Flat(double price) { return new[] { price, price, price, price }; }

@@ -882,9 +882,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                 }
                                 if (TargetTicks == 0)
                                 {
-                                    // The quantity is taken from the existing target order object,
-                                    // so that reference must be non-null when this line runs.
-                                    ExitLongMIT(0, true, EngulferL1TargetOrder.Quantity, LongTargetChangeToLocationTrade1Long, "EngulferL1Target" + TradeNameAppend.ToString(), "EngulferTrade1L" + TradeNameAppend.ToString());
+                                    ExitLongMIT(0, true, Convert.ToInt32(DefaultQuantity), LongTargetChangeToLocationTrade1Long, "EngulferL1Target" + TradeNameAppend.ToString(), "EngulferTrade1L" + TradeNameAppend.ToString());
                                 }
 
                                 changeLongdisableTrade1Long = true;
@@ -1391,7 +1389,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                 }
                                 if (TargetTicks == 0)
                                 {
-                                    ExitLongMIT(0, true, EngulferL2TargetOrder.Quantity, (LongTargetChangeToLocationTrade2Long), "EngulferL2Target" + TradeNameAppend.ToString(), "EngulferTrade2L" + TradeNameAppend.ToString());
+                                    ExitLongMIT(0, true, Convert.ToInt32(DefaultQuantity), (LongTargetChangeToLocationTrade2Long), "EngulferL2Target" + TradeNameAppend.ToString(), "EngulferTrade2L" + TradeNameAppend.ToString());
                                 }
 
                                 changeLongdisableTrade2Long = true;
@@ -1627,9 +1625,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                 }
                                 if (TargetTicks == 0)
                                 {
-                                    // The quantity comes from EngulferS3TargetOrder, so that
-                                    // reference must be set before a zero-tick switch happens.
-                                    ExitShortMIT(0, true, EngulferS3TargetOrder.Quantity, (ShortTargetChangeToLocationTrade3Short), "EngulferS3Target" + TradeNameAppend.ToString(), "EngulferTrade3S" + TradeNameAppend.ToString());
+                                    ExitShortMIT(0, true, Convert.ToInt32(DefaultQuantity), (ShortTargetChangeToLocationTrade3Short), "EngulferS3Target" + TradeNameAppend.ToString(), "EngulferTrade3S" + TradeNameAppend.ToString());
                                     Draw.Text(this, "Trender Text_01012fb " + Convert.ToString(CurrentBars[0]), "s3 new t: " + (ShortTargetChangeToLocationTrade3Short).ToString(), 0, Low[0] - 180 * TickSize);
 
                                 }
@@ -1877,7 +1873,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                 }
                                 if (TargetTicks == 0)
                                 {
-                                    ExitLongMIT(0, true, EngulferL3TargetOrder.Quantity, (LongTargetChangeToLocationTrade3Long), "EngulferL3Target" + TradeNameAppend.ToString(), "EngulferTrade3L" + TradeNameAppend.ToString());
+                                    ExitLongMIT(0, true, Convert.ToInt32(DefaultQuantity), (LongTargetChangeToLocationTrade3Long), "EngulferL3Target" + TradeNameAppend.ToString(), "EngulferTrade3L" + TradeNameAppend.ToString());
                                 }
 
                                 changeLongdisableTrade3Long = true;
@@ -2360,9 +2356,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                 }
                                 if (TargetTicks == 0)
                                 {
-                                    // The quantity is read from EngulferL4TargetOrder, so that
-                                    // target reference must exist when the switch fires.
-                                    ExitLongMIT(0, true, EngulferL4TargetOrder.Quantity, (LongTargetChangeToLocationTrade4Long ), "EngulferL4Target" + TradeNameAppend.ToString(), "EngulferTrade4L" + TradeNameAppend.ToString());
+                                    ExitLongMIT(0, true, Convert.ToInt32(DefaultQuantity), (LongTargetChangeToLocationTrade4Long ), "EngulferL4Target" + TradeNameAppend.ToString(), "EngulferTrade4L" + TradeNameAppend.ToString());
                                 }
 
                                 changeLongdisableTrade4Long = true;
