@@ -5,6 +5,7 @@
 //   mono NinjaScript.exe <ScriptClassName> <barsFile> [options] [Property=Value ...]
 //   options: --instrument NAME  --type Stock|Future|Option|Index  --tick-size X  --point-value X  --plots
 //            --realtime-from N (bars from index N on are played in State.Realtime)
+//            --atm-templates DIR (ATM strategy templates: NAME.txt with Quantity=, StopLossTicks=, ProfitTargetTicks=)
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -42,7 +43,7 @@ namespace NinjaTrader.Host
 			}
 			if (positional.Count != 2)
 			{
-				output.WriteLine("usage: NinjaScript.exe <ScriptClassName> <barsFile> [--instrument NAME] [--type TYPE] [--tick-size X] [--point-value X] [--plots] [--realtime-from N] [Property=Value ...]");
+				output.WriteLine("usage: NinjaScript.exe <ScriptClassName> <barsFile> [--instrument NAME] [--type TYPE] [--tick-size X] [--point-value X] [--plots] [--realtime-from N] [--atm-templates DIR] [Property=Value ...]");
 				return 2;
 			}
 
@@ -53,7 +54,7 @@ namespace NinjaTrader.Host
 				return 2;
 			}
 
-			var run = new ScriptRun(output);
+			var run = new ScriptRun(output) { AtmTemplates = Option(options, "--atm-templates", null) };
 			var script = (NinjaScriptBase)Activator.CreateInstance(type);
 			script.Run = run;
 			script.SetState(State.SetDefaults);

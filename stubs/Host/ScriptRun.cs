@@ -12,6 +12,8 @@ namespace NinjaTrader.NinjaScript
 	{
 		public readonly TextWriter Out;
 		public Instrument Instrument;
+		/// <summary>The folder of ATM strategy templates, NAME.txt each.</summary>
+		public string AtmTemplates;
 		public int CurrentBar = -1;
 		public readonly List<DateTime> Times = new List<DateTime>();
 		public readonly List<double> Opens = new List<double>(), Highs = new List<double>(), Lows = new List<double>(), Closes = new List<double>(), Volumes = new List<double>();

@@ -44,6 +44,8 @@ namespace NinjaTrader.NinjaScript.DrawingTools
 		public static void Text(NinjaScriptBase owner, string tag, string text, int barsAgo, double y) { Write(owner, "Text", tag, text, y); }
 		public static void TextFixed(NinjaScriptBase owner, string tag, string text, TextPosition textPosition) { Write(owner, "TextFixed " + textPosition, tag, text, null); }
 		public static void TextFixed(NinjaScriptBase owner, string tag, string text, TextPosition textPosition, Brush textBrush, SimpleFont font, Brush outlineBrush, Brush areaBrush, int areaOpacity) { Write(owner, "TextFixed " + textPosition, tag, text, null); }
+		public static void ArrowUp(NinjaScriptBase owner, string tag, bool isAutoScale, int barsAgo, double y, Brush brush) { Write(owner, "ArrowUp", tag, null, y); }
+		public static void ArrowDown(NinjaScriptBase owner, string tag, bool isAutoScale, int barsAgo, double y, Brush brush) { Write(owner, "ArrowDown", tag, null, y); }
 		public static void VerticalLine(NinjaScriptBase owner, string tag, int barsAgo, Brush brush) { Write(owner, "VerticalLine", tag, null, null); }
 	}
 }

@@ -73,6 +73,24 @@ namespace NinjaTrader.NinjaScript.Indicators
 		}
 	}
 
+	/// <summary>Slope of the least-squares line, per bar.</summary>
+	public class LinRegSlope : Indicator
+	{
+		public int Period { get; set; }
+
+		protected override void OnStateChange()
+		{
+			if (State == State.SetDefaults)
+				AddPlot(Brushes.Yellow, "LinRegSlope");
+		}
+
+		protected override void OnBarUpdate()
+		{
+			LeastSquares.Fit(Input, Period, CurrentBar, out double a, out double b, out int n);
+			Value[0] = b;
+		}
+	}
+
 	/// <summary>Middle is the least-squares line at the current bar, Upper and Lower are Width standard deviations of the input about the line away.</summary>
 	public class RegressionChannel : Indicator
 	{
@@ -110,8 +128,6 @@ namespace NinjaTrader.NinjaScript.Indicators
 
 	public partial class Indicator
 	{
-		public LinReg LinReg(ISeries<double> input, int period) { return HostIndicator(new LinReg { Period = period }, input); }
-		public LinRegIntercept LinRegIntercept(ISeries<double> input, int period) { return HostIndicator(new LinRegIntercept { Period = period }, input); }
 		public RegressionChannel RegressionChannel(ISeries<double> input, int period, double width) { return HostIndicator(new RegressionChannel { Period = period, Width = width }, input); }
 	}
 }
@@ -124,6 +140,7 @@ namespace NinjaTrader.NinjaScript.Strategies
 	{
 		public LinReg LinReg(ISeries<double> input, int period) { return HostIndicator(new LinReg { Period = period }, input); }
 		public LinRegIntercept LinRegIntercept(ISeries<double> input, int period) { return HostIndicator(new LinRegIntercept { Period = period }, input); }
+		public LinRegSlope LinRegSlope(ISeries<double> input, int period) { return HostIndicator(new LinRegSlope { Period = period }, input); }
 		public RegressionChannel RegressionChannel(ISeries<double> input, int period, double width) { return HostIndicator(new RegressionChannel { Period = period, Width = width }, input); }
 	}
 }

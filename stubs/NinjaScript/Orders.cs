@@ -9,7 +9,7 @@ namespace NinjaTrader.Cbi
 	public enum OrderAction { Buy, Sell, SellShort, BuyToCover }
 	public enum OrderType { Market, Limit, StopMarket, MIT }
 	public enum OrderState { Working, PartFilled, Filled, Cancelled }
-	public enum ErrorCode { NoError }
+	public enum ErrorCode { NoError, UnknownAtmTemplate }
 	public enum TimeInForce { Day, Gtc }
 
 	public class Order
@@ -34,6 +34,8 @@ namespace NinjaTrader.Cbi
 		internal double From;
 		/// <summary>The entry fill that a stop loss or profit target protects (null: every entry named FromEntrySignal).</summary>
 		internal object ForEntry;
+		/// <summary>The ATM strategy that placed the order (null: a managed order).</summary>
+		internal object Atm;
 
 		public override string ToString()
 		{

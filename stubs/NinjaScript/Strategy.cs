@@ -16,10 +16,10 @@ namespace NinjaTrader.NinjaScript
 	public enum OrderFillResolution { Standard, High }
 	public enum StartBehavior { WaitUntilFlat }
 	public enum RealtimeErrorHandling { StopCancelClose }
-	public enum StopTargetHandling { PerEntryExecution }
+	public enum StopTargetHandling { PerEntryExecution, ByStrategyPosition }
 	public enum CalculationMode { Ticks, Price }
 
-	public abstract class StrategyBase : NinjaScriptBase
+	public abstract partial class StrategyBase : NinjaScriptBase
 	{
 		/// <summary>An entry fill and what is left of it.</summary>
 		class Entry
@@ -37,6 +37,7 @@ namespace NinjaTrader.NinjaScript
 		}
 
 		readonly List<Order> working = new List<Order>();
+		IEnumerable<Order> Managed { get { return working.Where(o => o.Atm == null); } }
 		readonly List<Entry> entries = new List<Entry>();
 		readonly Dictionary<string, ExitSetting> stopLosses = new Dictionary<string, ExitSetting>();
 		readonly Dictionary<string, ExitSetting> profitTargets = new Dictionary<string, ExitSetting>();
@@ -84,6 +85,23 @@ namespace NinjaTrader.NinjaScript
 		public Order ExitLongStopMarket(int barsInProgressIndex, bool isLiveUntilCancelled, int quantity, double stopPrice, string signalName, string fromEntrySignal) { return Exit(OrderAction.Sell, OrderType.StopMarket, quantity, stopPrice, signalName, fromEntrySignal); }
 		public Order ExitShortStopMarket(int barsInProgressIndex, bool isLiveUntilCancelled, int quantity, double stopPrice, string signalName, string fromEntrySignal) { return Exit(OrderAction.BuyToCover, OrderType.StopMarket, quantity, stopPrice, signalName, fromEntrySignal); }
 
+		/// <summary>Whether series1 crossed above series2 within the last lookBackPeriod bars.</summary>
+		public bool CrossAbove(ISeries<double> series1, ISeries<double> series2, int lookBackPeriod)
+		{
+			for (int i = 0; i < lookBackPeriod && i < CurrentBar; i++)
+				if (series1[i] > series2[i] && series1[i + 1] <= series2[i + 1])
+					return true;
+			return false;
+		}
+
+		public bool CrossBelow(ISeries<double> series1, ISeries<double> series2, int lookBackPeriod)
+		{
+			for (int i = 0; i < lookBackPeriod && i < CurrentBar; i++)
+				if (series1[i] < series2[i] && series1[i + 1] >= series2[i + 1])
+					return true;
+			return false;
+		}
+
 		/// <summary>The live order behind an order reference kept from historical processing.</summary>
 		public Order GetRealtimeOrder(Order historicalOrder)
 		{
@@ -96,7 +114,7 @@ namespace NinjaTrader.NinjaScript
 		Order Enter(OrderAction action, int quantity, string signalName)
 		{
 			bool isLong = action == OrderAction.Buy;
-			int sameDirection = entries.Count(e => e.IsLong == isLong) + working.Count(o => o.IsEntry && (o.OrderAction == OrderAction.Buy) == isLong);
+			int sameDirection = entries.Count(e => e.IsLong == isLong) + Managed.Count(o => o.IsEntry && (o.OrderAction == OrderAction.Buy) == isLong);
 			if (sameDirection >= EntriesPerDirection)
 			{
 				Run.Event("ignored " + action + " '" + signalName + "': EntriesPerDirection " + EntriesPerDirection + " reached");
@@ -104,7 +122,7 @@ namespace NinjaTrader.NinjaScript
 			}
 			// Reversal: an entry against the position first closes what no working exit closes yet.
 			var closing = isLong ? OrderAction.BuyToCover : OrderAction.Sell;
-			int open = entries.Where(e => e.IsLong != isLong).Sum(e => e.Remaining) - working.Where(o => o.OrderAction == closing && o.OrderType == OrderType.Market).Sum(o => o.Quantity);
+			int open = entries.Where(e => e.IsLong != isLong).Sum(e => e.Remaining) - Managed.Where(o => o.OrderAction == closing && o.OrderType == OrderType.Market).Sum(o => o.Quantity);
 			if (open > 0)
 				Submit(closing, OrderType.Market, open, 0, "Close position", "", null);
 			return Submit(action, OrderType.Market, quantity, 0, signalName, "", null);
@@ -124,7 +142,7 @@ namespace NinjaTrader.NinjaScript
 				return null;
 			}
 			quantity = quantity == 0 ? open : Math.Min(quantity, open);
-			var same = working.FirstOrDefault(o => o.Name == signalName && o.FromEntrySignal == fromEntrySignal && o.OrderAction == action && o.OrderType == type && o.ForEntry == null);
+			var same = Managed.FirstOrDefault(o => o.Name == signalName && o.FromEntrySignal == fromEntrySignal && o.OrderAction == action && o.OrderType == type && o.ForEntry == null);
 			if (same != null)
 			{
 				Change(same, price, quantity);
@@ -133,12 +151,12 @@ namespace NinjaTrader.NinjaScript
 			return Submit(action, type, quantity, price, signalName, fromEntrySignal, null);
 		}
 
-		Order Submit(OrderAction action, OrderType type, int quantity, double price, string name, string fromEntrySignal, Entry forEntry)
+		Order Submit(OrderAction action, OrderType type, int quantity, double price, string name, string fromEntrySignal, Entry forEntry, object atm = null)
 		{
 			var order = new Order
 			{
 				OrderId = (++orderCount).ToString(CultureInfo.InvariantCulture), OrderAction = action, OrderType = type, Quantity = quantity,
-				Price = price, Name = name, FromEntrySignal = fromEntrySignal, ForEntry = forEntry, Time = Time[0], OrderState = OrderState.Working,
+				Price = price, Name = name, FromEntrySignal = fromEntrySignal, ForEntry = forEntry, Atm = atm, Time = Time[0], OrderState = OrderState.Working,
 				From = position,
 			};
 			working.Add(order);
@@ -149,6 +167,8 @@ namespace NinjaTrader.NinjaScript
 		void Notify(Order order)
 		{
 			Run.Event("order " + order);
+			if (order.Atm != null)
+				return;
 			OnOrderUpdate(order, order.OrderType == OrderType.Limit || order.OrderType == OrderType.MIT ? order.Price : 0, order.OrderType == OrderType.StopMarket ? order.Price : 0,
 				order.Quantity, order.Filled, order.AverageFillPrice, order.OrderState, Time[0], ErrorCode.NoError, "");
 		}
@@ -165,7 +185,7 @@ namespace NinjaTrader.NinjaScript
 			var setting = settings[fromEntrySignal] = new ExitSetting { Mode = mode, Value = value, IsMIT = isMIT };
 			bool isStop = settings == stopLosses;
 			// Working stops and targets of open entries follow the new setting.
-			foreach (var order in working.Where(o => o.ForEntry != null && (o.OrderType == OrderType.StopMarket) == isStop).ToList())
+			foreach (var order in Managed.Where(o => o.ForEntry != null && (o.OrderType == OrderType.StopMarket) == isStop).ToList())
 			{
 				var entry = (Entry)order.ForEntry;
 				if (fromEntrySignal == "" || entry.Order.Name == fromEntrySignal)
@@ -262,6 +282,11 @@ namespace NinjaTrader.NinjaScript
 
 		void Fill(Order order, double price)
 		{
+			if (order.Atm != null)
+			{
+				FillAtm(order, price);
+				return;
+			}
 			var exited = order.IsEntry ? null : ExitedBy(order).ToList();
 			int quantity = order.IsEntry ? order.Quantity : Math.Min(order.Quantity, exited.Sum(e => e.Remaining));
 			if (quantity == 0)
@@ -269,11 +294,7 @@ namespace NinjaTrader.NinjaScript
 				Cancel(order);
 				return;
 			}
-			working.Remove(order);
-			order.Filled = quantity;
-			order.AverageFillPrice = price;
-			order.OrderState = OrderState.Filled;
-			Notify(order);
+			Filled(order, quantity, price);
 
 			if (order.IsEntry)
 			{
@@ -292,12 +313,10 @@ namespace NinjaTrader.NinjaScript
 						break;
 					entry.Remaining -= closed;
 					left -= closed;
-					double ticks = (price - entry.Order.AverageFillPrice) / TickSize * (entry.IsLong ? 1 : -1);
-					trades.Add("trade '" + entry.Order.Name + "' " + (entry.IsLong ? "Long" : "Short") + " " + closed + " @ " + Text(entry.Order.AverageFillPrice)
-						+ " -> '" + order.Name + "' @ " + Text(price) + " ticks=" + Text(Math.Round(ticks, 4)));
+					Trade(entry.Order, closed, order, price);
 				}
 				entries.RemoveAll(e => e.Remaining == 0);
-				foreach (var orphan in working.Where(o => !o.IsEntry && !ExitedBy(o).Any()).ToList())
+				foreach (var orphan in Managed.Where(o => !o.IsEntry && !ExitedBy(o).Any()).ToList())
 					Cancel(orphan);
 			}
 
@@ -305,12 +324,7 @@ namespace NinjaTrader.NinjaScript
 			Position.Quantity = entries.Sum(e => e.Remaining);
 			Position.AveragePrice = Position.Quantity == 0 ? 0 : entries.Sum(e => e.Remaining * e.Order.AverageFillPrice) / Position.Quantity;
 
-			var execution = new Execution
-			{
-				ExecutionId = (++executionCount).ToString(CultureInfo.InvariantCulture), Order = order, Price = price, Quantity = quantity, Time = Time[0],
-				MarketPosition = order.IsBuy ? MarketPosition.Long : MarketPosition.Short,
-			};
-			Run.Event("fill " + execution);
+			var execution = Executed(order, quantity, price);
 			OnExecutionUpdate(execution, execution.ExecutionId, price, quantity, execution.MarketPosition, order.OrderId, execution.Time);
 			OnPositionUpdate(Position, Position.AveragePrice, Position.Quantity, Position.MarketPosition);
 		}
@@ -322,6 +336,34 @@ namespace NinjaTrader.NinjaScript
 				return;
 			Submit(entry.IsLong ? OrderAction.Sell : OrderAction.BuyToCover, isStop ? OrderType.StopMarket : setting.IsMIT ? OrderType.MIT : OrderType.Limit,
 				entry.Remaining, ExitPrice(entry, setting, isStop), isStop ? "Stop loss" : "Profit target", entry.Order.Name, entry);
+		}
+
+		void Filled(Order order, int quantity, double price)
+		{
+			working.Remove(order);
+			order.Filled = quantity;
+			order.AverageFillPrice = price;
+			order.OrderState = OrderState.Filled;
+			Notify(order);
+		}
+
+		Execution Executed(Order order, int quantity, double price)
+		{
+			var execution = new Execution
+			{
+				ExecutionId = (++executionCount).ToString(CultureInfo.InvariantCulture), Order = order, Price = price, Quantity = quantity, Time = Time[0],
+				MarketPosition = order.IsBuy ? MarketPosition.Long : MarketPosition.Short,
+			};
+			Run.Event("fill " + execution);
+			return execution;
+		}
+
+		void Trade(Order entry, int quantity, Order exit, double price)
+		{
+			bool isLong = entry.OrderAction == OrderAction.Buy;
+			double ticks = (price - entry.AverageFillPrice) / TickSize * (isLong ? 1 : -1);
+			trades.Add("trade '" + entry.Name + "' " + (isLong ? "Long" : "Short") + " " + quantity + " @ " + Text(entry.AverageFillPrice)
+				+ " -> '" + exit.Name + "' @ " + Text(price) + " ticks=" + Text(Math.Round(ticks, 4)));
 		}
 
 		static string Text(double value) { return value.ToString(CultureInfo.InvariantCulture); }

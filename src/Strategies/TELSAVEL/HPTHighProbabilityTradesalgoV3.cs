@@ -981,7 +981,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 				 &&
 			Open[0] < RegressionChannelLARGE.Upper[0]
 				 &&
-			Low[0] <= RegressionChannelLARGE.Upper[0]
+			High[0] <= RegressionChannelLARGE.Upper[0]
 				 &&
 			Low[3] >= RegressionChannelLARGE.Middle[3]
 				 &&
@@ -1047,8 +1047,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 				
 			// Bar 4 at or above the middle line, then bars 3 through 0 open and close below it,
 			// with lows held at or above the lower line. The current bar's high must not reach the
-			// middle. One test compares the high five bars back against the current bar's upper
-			// line.
+			// middle, and bar 4's high stays at or below the upper line.
 			if ((Close[4] >= RegressionChannelLARGE.Middle[4] || Open[4] >= RegressionChannelLARGE.Middle[4])
 				 &&
 			Close[3] < RegressionChannelLARGE.Middle[3]
@@ -1069,7 +1068,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 				 &&
 			High[0] <= RegressionChannelLARGE.Middle[0]
 				 &&
-			High[5] <= RegressionChannelLARGE.Upper[0]
+			High[4] <= RegressionChannelLARGE.Upper[4]
 				 &&
 			Low[3] >= RegressionChannelLARGE.Lower[3]
 				 &&
@@ -1134,8 +1133,8 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 			{
 				
 			// Bar 4 at or above the lower line, then bars 3 through 0 open and close below it. The
-			// current bar's high also stays at or below the lower line. One test compares the high
-			// five bars back against the current bar's middle line.
+			// current bar's high also stays at or below the lower line, and bar 4's high at or below
+			// the middle line.
 			if ((Close[4] >= RegressionChannelLARGE.Lower[4] || Open[4] >= RegressionChannelLARGE.Lower[4])
 				 &&
 			Close[3] < RegressionChannelLARGE.Lower[3]
@@ -1156,7 +1155,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 				 &&
 			High[0] <= RegressionChannelLARGE.Lower[0]
 				 &&
-			High[5] <= RegressionChannelLARGE.Middle[0]
+			High[4] <= RegressionChannelLARGE.Middle[4]
 				)
 				{	
 				// Counted only after the lower-line short pattern matches.
