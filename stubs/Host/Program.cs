@@ -132,6 +132,7 @@ namespace NinjaTrader.Host
 			}
 			var type = property.PropertyType;
 			property.SetValue(script, type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture));
+			output.WriteLine("setting " + name + "=" + Convert.ToString(property.GetValue(script), CultureInfo.InvariantCulture));
 			return true;
 		}
 	}

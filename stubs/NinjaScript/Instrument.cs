@@ -19,4 +19,8 @@ namespace NinjaTrader.Cbi
 	}
 }
 
-namespace NinjaTrader.Data { }
+namespace NinjaTrader.Data
+{
+	/// <summary>The platform's walk over trading sessions; the scripts only declare a field of this type.</summary>
+	public class SessionIterator { }
+}

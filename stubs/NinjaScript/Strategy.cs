@@ -42,6 +42,8 @@ namespace NinjaTrader.NinjaScript
 		readonly Dictionary<string, ExitSetting> stopLosses = new Dictionary<string, ExitSetting>();
 		readonly Dictionary<string, ExitSetting> profitTargets = new Dictionary<string, ExitSetting>();
 		readonly List<string> trades = new List<string>();
+		/// <summary>The bar and signal name of each exit execution, oldest first.</summary>
+		readonly List<(int Bar, string Name)> exitExecutions = new List<(int, string)>();
 		int orderCount, executionCount;
 		double[] path;
 
@@ -84,6 +86,19 @@ namespace NinjaTrader.NinjaScript
 		public Order ExitShortMIT(int barsInProgressIndex, bool isLiveUntilCancelled, int quantity, double price, string signalName, string fromEntrySignal) { return Exit(OrderAction.BuyToCover, OrderType.MIT, quantity, price, signalName, fromEntrySignal); }
 		public Order ExitLongStopMarket(int barsInProgressIndex, bool isLiveUntilCancelled, int quantity, double stopPrice, string signalName, string fromEntrySignal) { return Exit(OrderAction.Sell, OrderType.StopMarket, quantity, stopPrice, signalName, fromEntrySignal); }
 		public Order ExitShortStopMarket(int barsInProgressIndex, bool isLiveUntilCancelled, int quantity, double stopPrice, string signalName, string fromEntrySignal) { return Exit(OrderAction.BuyToCover, OrderType.StopMarket, quantity, stopPrice, signalName, fromEntrySignal); }
+
+		/// <summary>Bars since the exit execution exitExecutionsAgo back (0: the last) named signalName ("": any), -1 when there is none.</summary>
+		public int BarsSinceExitExecution(int barsInProgressIndex, string signalName, int exitExecutionsAgo)
+		{
+			var exits = exitExecutions.Where(x => signalName == "" || x.Name == signalName).Reverse().ToList();
+			return exitExecutionsAgo < exits.Count ? CurrentBar - exits[exitExecutionsAgo].Bar : -1;
+		}
+
+		/// <summary>No mail leaves the machine: the mail is printed.</summary>
+		public void SendMail(string to, string subject, string text)
+		{
+			Run.Event("mail to=" + to + " subject=\"" + subject + "\" body=\"" + text + "\"");
+		}
 
 		/// <summary>Whether series1 crossed above series2 within the last lookBackPeriod bars.</summary>
 		public bool CrossAbove(ISeries<double> series1, ISeries<double> series2, int lookBackPeriod)
@@ -316,6 +331,7 @@ namespace NinjaTrader.NinjaScript
 					Trade(entry.Order, closed, order, price);
 				}
 				entries.RemoveAll(e => e.Remaining == 0);
+				exitExecutions.Add((CurrentBar, order.Name));
 				foreach (var orphan in Managed.Where(o => !o.IsEntry && !ExitedBy(o).Any()).ToList())
 					Cancel(orphan);
 			}

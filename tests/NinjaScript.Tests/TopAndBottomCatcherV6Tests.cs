@@ -95,7 +95,7 @@ namespace NinjaScript.Tests
 		[Fact]
 		public void LicenceCallbackRefusesAStock()
 		{
-			var (code, lines) = Start("TopAndBottomCatcherV6", Bars(Breakout), "--type", "Stock", "DisallowHistoricalTrades=false");
+			var (code, lines) = Start("TopAndBottomCatcherV6", Bars(Breakout), "--type", "Stock");
 
 			Assert.Equal(1, code);
 			Assert.Contains("licence refused", Assert.Single(lines));

@@ -87,7 +87,7 @@ namespace NinjaScript.Tests
 		[Fact]
 		public void LicenceCallbackRefusesAnOption()
 		{
-			var (code, lines) = Start("TrendBuilderV7", RallyThenDrop, "--type", "Option", "DisallowHistoricalTrades=false", "TargetTicks=8", "StopTicks=4");
+			var (code, lines) = Start("TrendBuilderV7", RallyThenDrop, "--type", "Option");
 
 			Assert.Equal(1, code);
 			Assert.Contains("licence refused", Assert.Single(lines));

@@ -583,5 +583,136 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         {
             DisposeWPFControls();
         }
+
+        protected override void OnStateChange()
+        {
+            if (State == State.SetDefaults)
+            {
+                Description = @"EbbnFlow41";
+                Name = "EbbnFlow41";
+            }
+            else if (State == State.Historical)
+            {
+                // The chart-trader panel is built on the chart's UI thread.
+                if (ChartControl != null)
+                    ChartControl.Dispatcher.InvokeAsync(new Action(() => CreateControls()));
+            }
+            else if (State == State.Terminated)
+            {
+                if (ChartControl != null)
+                    ChartControl.Dispatcher.InvokeAsync(new Action(() => DisposeControls()));
+            }
+        }
+
+        protected void Button1Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ForcedDivertOn = true;
+        }
+
+        protected void Button2Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ForcedDivertOff = true;
+        }
+
+        protected void Button3Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ForcedDivertReset = true;
+        }
+
+        protected void Button4Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            Button4FlattenDivertedTrade = true;
+        }
+
+        protected void CreateWPFControls()
+        {
+            chartWindow = System.Windows.Window.GetWindow(ChartControl.Parent) as NinjaTrader.Gui.Chart.Chart;
+
+            if (chartWindow == null)
+                return;
+
+            chartTraderGrid = (chartWindow.FindFirst("ChartWindowChartTraderControl") as NinjaTrader.Gui.Chart.ChartTrader).Content as System.Windows.Controls.Grid;
+            chartTraderButtonsGrid = chartTraderGrid.Children[0] as System.Windows.Controls.Grid;
+
+            // Two buttons in the upper grid and two in the lower one, each grid with a margin
+            // column between its buttons.
+            upperButtonsGrid = new System.Windows.Controls.Grid();
+            System.Windows.Controls.Grid.SetColumnSpan(upperButtonsGrid, 3);
+            upperButtonsGrid.ColumnDefinitions.Add(new System.Windows.Controls.ColumnDefinition());
+            upperButtonsGrid.ColumnDefinitions.Add(new System.Windows.Controls.ColumnDefinition() { Width = new System.Windows.GridLength((double)System.Windows.Application.Current.FindResource("MarginBase")) });
+            upperButtonsGrid.ColumnDefinitions.Add(new System.Windows.Controls.ColumnDefinition());
+
+            lowerButtonsGrid = new System.Windows.Controls.Grid();
+            System.Windows.Controls.Grid.SetColumnSpan(lowerButtonsGrid, 4);
+            lowerButtonsGrid.ColumnDefinitions.Add(new System.Windows.Controls.ColumnDefinition());
+            lowerButtonsGrid.ColumnDefinitions.Add(new System.Windows.Controls.ColumnDefinition() { Width = new System.Windows.GridLength((double)System.Windows.Application.Current.FindResource("MarginBase")) });
+            lowerButtonsGrid.ColumnDefinitions.Add(new System.Windows.Controls.ColumnDefinition());
+
+            addedRow1 = new System.Windows.Controls.RowDefinition { Height = new System.Windows.GridLength(31) };
+            addedRow2 = new System.Windows.Controls.RowDefinition { Height = new System.Windows.GridLength(40) };
+
+            var style = System.Windows.Application.Current.FindResource("BasicEntryButton") as System.Windows.Style;
+            string[] captions = { "Divert On", "Divert Off", "Divert Reset", "Flatten Diverted" };
+            buttonsArray = new System.Windows.Controls.Button[4];
+            for (int i = 0; i < 4; i++)
+            {
+                buttonsArray[i] = new System.Windows.Controls.Button
+                {
+                    Content = captions[i],
+                    Height = 30,
+                    Margin = new System.Windows.Thickness(0, 0, 0, 0),
+                    Padding = new System.Windows.Thickness(0, 0, 0, 0),
+                    Style = style
+                };
+                System.Windows.Controls.Grid.SetColumn(buttonsArray[i], i % 2 == 0 ? 0 : 2);
+            }
+
+            buttonsArray[0].Click += new System.Windows.RoutedEventHandler(Button1Click);
+            buttonsArray[1].Click += new System.Windows.RoutedEventHandler(Button2Click);
+            buttonsArray[2].Click += new System.Windows.RoutedEventHandler(Button3Click);
+            buttonsArray[3].Click += new System.Windows.RoutedEventHandler(Button4Click);
+
+            upperButtonsGrid.Children.Add(buttonsArray[0]);
+            upperButtonsGrid.Children.Add(buttonsArray[1]);
+            lowerButtonsGrid.Children.Add(buttonsArray[2]);
+            lowerButtonsGrid.Children.Add(buttonsArray[3]);
+
+            if (TabSelected())
+                InsertWPFControls();
+
+            chartWindow.MainTabControl.SelectionChanged += TabChangedHandler;
+        }
+
+        public void DisposeWPFControls()
+        {
+            if (chartWindow != null)
+                chartWindow.MainTabControl.SelectionChanged -= TabChangedHandler;
+
+            if (buttonsArray != null)
+            {
+                buttonsArray[0].Click -= Button1Click;
+                buttonsArray[1].Click -= Button2Click;
+                buttonsArray[2].Click -= Button3Click;
+                buttonsArray[3].Click -= Button4Click;
+            }
+
+            RemoveWPFControls();
+        }
+
+        public void InsertWPFControls()
+        {
+            if (panelActive)
+                return;
+
+            chartTraderButtonsGrid.RowDefinitions.Add(addedRow1);
+            System.Windows.Controls.Grid.SetRow(upperButtonsGrid, chartTraderButtonsGrid.RowDefinitions.Count - 1);
+            chartTraderButtonsGrid.Children.Add(upperButtonsGrid);
+
+            chartTraderGrid.RowDefinitions.Add(addedRow2);
+            System.Windows.Controls.Grid.SetRow(lowerButtonsGrid, chartTraderGrid.RowDefinitions.Count - 1);
+            chartTraderGrid.Children.Add(lowerButtonsGrid);
+
+            panelActive = true;
+        }
 	}
 }
