@@ -24,6 +24,39 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 {
     public partial class LetsRun21 : Strategy
     {
+        private System.Windows.Controls.RowDefinition addedRow1, addedRow2;
+        private NinjaTrader.Gui.Chart.ChartTab chartTab;
+        private NinjaTrader.Gui.Chart.Chart chartWindow;
+        private System.Windows.Controls.Grid chartTraderGrid;
+        private System.Windows.Controls.Grid chartTraderButtonsGrid;
+        private System.Windows.Controls.Grid lowerButtonsGrid;
+        private System.Windows.Controls.Grid upperButtonsGrid;
+        private bool panelActive;
+        private System.Windows.Controls.TabItem tabItem;
+
+        public LetsRun21()
+        {
+            VendorLicense("PrisaLia", "LetsRun", "http://vendor.example", "support@vendor.example", ix);
+        }
+
+        protected override void OnStateChange()
+        {
+            if (State == State.SetDefaults)
+            {
+                Name = "LetsRun21";
+            }
+            else if (State == State.Historical)
+            {
+                if (ChartControl != null)
+                    ChartControl.Dispatcher.InvokeAsync(new Action(() => iy()));
+            }
+            else if (State == State.Terminated)
+            {
+                if (ChartControl != null)
+                    ChartControl.Dispatcher.InvokeAsync(new Action(() => iz()));
+            }
+        }
+
         // 1. INITIAL SETTINGS
         // ------------------------------------------------------------------
         // 1.A -STRATEGY CONTROLS: these are within the parameter settings window.   
@@ -203,6 +236,54 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         public int SwitchMinimumBarsSinceExitExecutionFrom930to10AM { get; set; }
 
         #region WPF Handling
+        protected void CreateWPFControls()
+        {
+            chartWindow = System.Windows.Window.GetWindow(ChartControl.Parent) as NinjaTrader.Gui.Chart.Chart;
+
+            if (chartWindow == null)
+                return;
+
+            chartTraderGrid = (chartWindow.FindFirst("ChartWindowChartTraderControl") as NinjaTrader.Gui.Chart.ChartTrader).Content as System.Windows.Controls.Grid;
+            chartTraderButtonsGrid = chartTraderGrid.Children[0] as System.Windows.Controls.Grid;
+
+            upperButtonsGrid = new System.Windows.Controls.Grid();
+            System.Windows.Controls.Grid.SetColumnSpan(upperButtonsGrid, 3);
+            lowerButtonsGrid = new System.Windows.Controls.Grid();
+            System.Windows.Controls.Grid.SetColumnSpan(lowerButtonsGrid, 4);
+
+            addedRow1 = new System.Windows.Controls.RowDefinition { Height = new System.Windows.GridLength(31) };
+            addedRow2 = new System.Windows.Controls.RowDefinition { Height = new System.Windows.GridLength(40) };
+
+            if (TabSelected())
+                InsertWPFControls();
+
+            chartWindow.MainTabControl.SelectionChanged += TabChangedHandler;
+        }
+
+        public void DisposeWPFControls()
+        {
+            if (chartWindow != null)
+                chartWindow.MainTabControl.SelectionChanged -= TabChangedHandler;
+
+            RemoveWPFControls();
+        }
+
+        public void InsertWPFControls()
+        {
+            if (panelActive)
+                return;
+
+            chartTraderButtonsGrid.RowDefinitions.Add(addedRow1);
+            System.Windows.Controls.Grid.SetRow(upperButtonsGrid, chartTraderButtonsGrid.RowDefinitions.Count - 1);
+            chartTraderButtonsGrid.Children.Add(upperButtonsGrid);
+
+            chartTraderGrid.RowDefinitions.Add(addedRow2);
+            System.Windows.Controls.Grid.SetRow(lowerButtonsGrid, chartTraderGrid.RowDefinitions.Count - 1);
+            chartTraderGrid.Children.Add(lowerButtonsGrid);
+
+            panelActive = true;
+        }
+
         protected void RemoveWPFControls()
         {
             // Without this guard the removal would run twice; once the buttons are out, later tab

@@ -21,6 +21,35 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 {
     public partial class LetsRun21HARDCODELargeLongWhenInThreeBarDown : Strategy
     {
+		private RowDefinition addedRow1, addedRow2;
+		private ChartTab chartTab;
+		private Chart chartWindow;
+		private Grid chartTraderGrid;
+		private Grid chartTraderButtonsGrid;
+		private Grid lowerButtonsGrid;
+		private Grid upperButtonsGrid;
+		private bool panelActive;
+		private TabItem tabItem;
+
+		public LetsRun21HARDCODELargeLongWhenInThreeBarDown()
+		{
+			VendorLicense("PrisaLia", "LetsRun", "http://vendor.example", "support@vendor.example", IsInstrumentTypeAllowed);
+		}
+
+		protected override void OnStateChange()
+		{
+			if (State == State.SetDefaults)
+				Name = "LetsRun21HARDCODELargeLongWhenInThreeBarDown";
+			else if (State == State.Historical)
+			{
+				if (ChartControl != null) ChartControl.Dispatcher.InvokeAsync(new Action(() => CallCreateWPFControls()));
+			}
+			else if (State == State.Terminated)
+			{
+				if (ChartControl != null) ChartControl.Dispatcher.InvokeAsync(new Action(() => CallDisposeWPFControls()));
+			}
+		}
+
         /// <summary>
         /// The range tops out at -1, so this distance is always negative and zero is rejected.
         /// </summary>
@@ -222,6 +251,37 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         [Range(0, int.MaxValue)]
         private int SwitchMinimumBarsSinceExitExecutionFrom930to10AM { get; set; }
 		
+		protected void CreateWPFControls()
+		{
+			chartWindow = System.Windows.Window.GetWindow(ChartControl.Parent) as Chart;
+			if (chartWindow == null) return;
+			chartTraderGrid = (chartWindow.FindFirst("ChartWindowChartTraderControl") as ChartTrader).Content as Grid;
+			chartTraderButtonsGrid = chartTraderGrid.Children[0] as Grid;
+			upperButtonsGrid = new Grid();
+			Grid.SetColumnSpan(upperButtonsGrid, 3);
+			lowerButtonsGrid = new Grid();
+			Grid.SetColumnSpan(lowerButtonsGrid, 4);
+			addedRow1 = new RowDefinition { Height = new System.Windows.GridLength(31) };
+			addedRow2 = new RowDefinition { Height = new System.Windows.GridLength(40) };
+			if (TabSelected()) InsertWPFControls();
+			chartWindow.MainTabControl.SelectionChanged += TabChangedHandler;
+		}
+		public void DisposeWPFControls()
+		{
+			if (chartWindow != null) chartWindow.MainTabControl.SelectionChanged -= TabChangedHandler;
+			RemoveWPFControls();
+		}
+		public void InsertWPFControls()
+		{
+			if (panelActive) return;
+			chartTraderButtonsGrid.RowDefinitions.Add(addedRow1);
+			Grid.SetRow(upperButtonsGrid, chartTraderButtonsGrid.RowDefinitions.Count - 1);
+			chartTraderButtonsGrid.Children.Add(upperButtonsGrid);
+			chartTraderGrid.RowDefinitions.Add(addedRow2);
+			Grid.SetRow(lowerButtonsGrid, chartTraderGrid.RowDefinitions.Count - 1);
+			chartTraderGrid.Children.Add(lowerButtonsGrid);
+			panelActive = true;
+		}
 		protected void RemoveWPFControls()
 		{
 			// Guard so removal runs only while the panel is in the chart; repeated switches away
