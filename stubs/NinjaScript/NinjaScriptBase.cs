@@ -85,9 +85,11 @@ namespace NinjaTrader.NinjaScript
 
 		internal void SetState(State state)
 		{
+			// Indicators that OnStateChange hosts are walked to this state by HostIndicator.
+			var hosted = HostedIndicators.ToList();
 			State = state;
 			OnStateChange();
-			foreach (var indicator in HostedIndicators)
+			foreach (var indicator in hosted)
 				indicator.SetState(state);
 		}
 

@@ -117,10 +117,10 @@ namespace NinjaTrader.NinjaScript
 			return false;
 		}
 
-		/// <summary>The live order behind an order reference kept from historical processing.</summary>
+		/// <summary>The live order behind an order reference kept from historical processing: here orders keep their objects into real time.</summary>
 		public Order GetRealtimeOrder(Order historicalOrder)
 		{
-			return working.FirstOrDefault(o => o.OrderId == historicalOrder.OrderId) ?? historicalOrder;
+			return historicalOrder;
 		}
 
 		public void SetStopLoss(string fromEntrySignal, CalculationMode mode, double value, bool isSimulatedStop) { SetExit(stopLosses, fromEntrySignal, mode, value, false); }
@@ -172,7 +172,7 @@ namespace NinjaTrader.NinjaScript
 			{
 				OrderId = (++orderCount).ToString(CultureInfo.InvariantCulture), OrderAction = action, OrderType = type, Quantity = quantity,
 				Price = price, Name = name, FromEntrySignal = fromEntrySignal, ForEntry = forEntry, Atm = atm, Time = Time[0], OrderState = OrderState.Working,
-				From = position,
+				From = pathPosition,
 			};
 			working.Add(order);
 			Notify(order);
@@ -214,7 +214,7 @@ namespace NinjaTrader.NinjaScript
 				return;
 			order.Price = price;
 			order.Quantity = quantity;
-			order.From = position;
+			order.From = pathPosition;
 			Notify(order);
 		}
 
@@ -236,14 +236,14 @@ namespace NinjaTrader.NinjaScript
 
 		#region Fills
 		/// <summary>Where the price is on the current bar's path: 0 at the open, growing with each tick of travel.</summary>
-		double position;
+		double pathPosition;
 
 		/// <summary>Fills the working orders that the new bar reaches, before the script sees the bar.</summary>
 		internal override void BeforeBarUpdate()
 		{
 			double open = Open[0], high = High[0], low = Low[0];
 			path = high - open <= open - low ? new[] { open, high, low, Close[0] } : new[] { open, low, high, Close[0] };
-			position = 0;
+			pathPosition = 0;
 			foreach (var order in working.ToList())
 				order.From = 0;
 			foreach (var order in working.Where(o => o.OrderType == OrderType.Market).ToList())
@@ -260,10 +260,10 @@ namespace NinjaTrader.NinjaScript
 					}
 				if (next == null)
 					break;
-				position = at;
+				pathPosition = at;
 				Fill(next, price);
 			}
-			position = path.Zip(path.Skip(1), (a, b) => Math.Abs(b - a)).Sum();
+			pathPosition = path.Zip(path.Skip(1), (a, b) => Math.Abs(b - a)).Sum();
 		}
 
 		/// <summary>The first point on the path, after the order was placed, where the price reaches it.</summary>
