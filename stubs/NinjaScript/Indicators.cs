@@ -10,24 +10,6 @@ namespace NinjaTrader.NinjaScript
 	{
 		public double this[int barsAgo] { get { return Value[barsAgo]; } }
 	}
-
-	internal static class LeastSquares
-	{
-		/// <summary>The line y = a + b·x through the last period values of input, x = 0 at the oldest bar.</summary>
-		public static void Fit(ISeries<double> input, int period, int currentBar, out double a, out double b, out int n)
-		{
-			n = Math.Min(period, currentBar + 1);
-			double sx = 0, sy = 0, sxx = 0, sxy = 0;
-			for (int x = 0; x < n; x++)
-			{
-				double y = input[n - 1 - x];
-				sx += x; sy += y; sxx += x * x; sxy += x * y;
-			}
-			double d = n * sxx - sx * sx;
-			b = d == 0 ? 0 : (n * sxy - sx * sy) / d;
-			a = (sy - b * sx) / n;
-		}
-	}
 }
 
 namespace NinjaTrader.Gui.NinjaScript
@@ -37,68 +19,70 @@ namespace NinjaTrader.Gui.NinjaScript
 
 namespace NinjaTrader.NinjaScript.Indicators
 {
-	/// <summary>Value of the least-squares line at the current bar.</summary>
-	public class LinReg : Indicator
+	/// <summary>
+	/// A built-in that fits the line y = a + b·x through the last Period values of its input (x = 0 at the oldest
+	/// of its n bars) and plots one figure of it.
+	/// </summary>
+	public abstract class LeastSquaresIndicator : Indicator
 	{
 		public int Period { get; set; }
+
+		protected abstract double Figure(double a, double b, int n);
 
 		protected override void OnStateChange()
 		{
 			if (State == State.SetDefaults)
-				AddPlot(Brushes.Yellow, "LinReg");
+				AddPlot(Brushes.Yellow, GetType().Name);
 		}
 
 		protected override void OnBarUpdate()
 		{
-			LeastSquares.Fit(Input, Period, CurrentBar, out double a, out double b, out int n);
-			Value[0] = a + b * (n - 1);
+			Fit(out double a, out double b, out int n);
+			Value[0] = Figure(a, b, n);
 		}
+
+		protected void Fit(out double a, out double b, out int n)
+		{
+			n = Math.Min(Period, CurrentBar + 1);
+			double sx = 0, sy = 0, sxx = 0, sxy = 0;
+			for (int x = 0; x < n; x++)
+			{
+				double y = Input[n - 1 - x];
+				sx += x; sy += y; sxx += x * x; sxy += x * y;
+			}
+			double d = n * sxx - sx * sx;
+			b = d == 0 ? 0 : (n * sxy - sx * sy) / d;
+			a = (sy - b * sx) / n;
+		}
+	}
+
+	/// <summary>Value of the least-squares line at the current bar.</summary>
+	public class LinReg : LeastSquaresIndicator
+	{
+		protected override double Figure(double a, double b, int n) { return a + b * (n - 1); }
 	}
 
 	/// <summary>Value of the least-squares line at the oldest bar of the window.</summary>
-	public class LinRegIntercept : Indicator
+	public class LinRegIntercept : LeastSquaresIndicator
 	{
-		public int Period { get; set; }
-
-		protected override void OnStateChange()
-		{
-			if (State == State.SetDefaults)
-				AddPlot(Brushes.Yellow, "LinRegIntercept");
-		}
-
-		protected override void OnBarUpdate()
-		{
-			LeastSquares.Fit(Input, Period, CurrentBar, out double a, out double b, out int n);
-			Value[0] = a;
-		}
+		protected override double Figure(double a, double b, int n) { return a; }
 	}
 
 	/// <summary>Slope of the least-squares line, per bar.</summary>
-	public class LinRegSlope : Indicator
+	public class LinRegSlope : LeastSquaresIndicator
 	{
-		public int Period { get; set; }
-
-		protected override void OnStateChange()
-		{
-			if (State == State.SetDefaults)
-				AddPlot(Brushes.Yellow, "LinRegSlope");
-		}
-
-		protected override void OnBarUpdate()
-		{
-			LeastSquares.Fit(Input, Period, CurrentBar, out double a, out double b, out int n);
-			Value[0] = b;
-		}
+		protected override double Figure(double a, double b, int n) { return b; }
 	}
 
 	/// <summary>Middle is the least-squares line at the current bar, Upper and Lower are Width standard deviations of the input about the line away.</summary>
-	public class RegressionChannel : Indicator
+	public class RegressionChannel : LeastSquaresIndicator
 	{
-		public int Period { get; set; }
 		public double Width { get; set; }
 		public Series<double> Middle { get { return Values[0]; } }
 		public Series<double> Upper { get { return Values[1]; } }
 		public Series<double> Lower { get { return Values[2]; } }
+
+		protected override double Figure(double a, double b, int n) { return a + b * (n - 1); }
 
 		protected override void OnStateChange()
 		{
@@ -112,14 +96,14 @@ namespace NinjaTrader.NinjaScript.Indicators
 
 		protected override void OnBarUpdate()
 		{
-			LeastSquares.Fit(Input, Period, CurrentBar, out double a, out double b, out int n);
+			Fit(out double a, out double b, out int n);
 			double squares = 0;
 			for (int x = 0; x < n; x++)
 			{
 				double residual = Input[n - 1 - x] - (a + b * x);
 				squares += residual * residual;
 			}
-			double middle = a + b * (n - 1), deviation = Math.Sqrt(squares / n);
+			double middle = Figure(a, b, n), deviation = Math.Sqrt(squares / n);
 			Middle[0] = middle;
 			Upper[0] = middle + Width * deviation;
 			Lower[0] = middle - Width * deviation;

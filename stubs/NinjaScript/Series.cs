@@ -35,11 +35,14 @@ namespace NinjaTrader.NinjaScript
 			return i < isSet.Count && isSet[i];
 		}
 
-		int Index(int barsAgo)
+		int Index(int barsAgo) { return Index(owner.CurrentBar, barsAgo); }
+
+		/// <summary>The index of the bar barsAgo before currentBar; an error outside the data.</summary>
+		internal static int Index(int currentBar, int barsAgo)
 		{
-			int i = owner.CurrentBar - barsAgo;
+			int i = currentBar - barsAgo;
 			if (barsAgo < 0 || i < 0)
-				throw new ArgumentOutOfRangeException(nameof(barsAgo), "bar " + owner.CurrentBar + ": " + barsAgo + " bars ago is outside the data");
+				throw new ArgumentOutOfRangeException(nameof(barsAgo), "bar " + currentBar + ": " + barsAgo + " bars ago is outside the data");
 			return i;
 		}
 	}
@@ -54,13 +57,7 @@ namespace NinjaTrader.NinjaScript
 
 		public T this[int barsAgo]
 		{
-			get
-			{
-				int i = run.CurrentBar - barsAgo;
-				if (barsAgo < 0 || i < 0)
-					throw new ArgumentOutOfRangeException(nameof(barsAgo), "bar " + run.CurrentBar + ": " + barsAgo + " bars ago is outside the data");
-				return data[i];
-			}
+			get { return data[Series<T>.Index(run.CurrentBar, barsAgo)]; }
 		}
 	}
 }
