@@ -63,10 +63,13 @@ namespace NinjaScript.Tests
 				Assert.Equal(Plot(lines, BarOf(target), "PlotA"), double.Parse(Price(target), CultureInfo.InvariantCulture), 5);
 		}
 
+		// A break up through the channel (an engulf long at bar 151) that falls back 25 points below where it began.
+		static readonly (int, double)[] EngulfLong = { (9, 39), (14, -36), (5, -17), (2, -11), (10, 0) };
+
 		[Fact]
 		public void EngulfContinuationEntersOnTheTwoBarBreakWithABodySizedTickTarget()
 		{
-			var bars = Legs(Range((9, 39), (14, -36), (5, -17), (2, -11), (10, 0))).ToArray();
+			var bars = Legs(Range(EngulfLong)).ToArray();
 			var (code, lines) = Start("TopAndBottomCatcherV6", Bars(bars), "DisallowHistoricalTrades=false", "TakeAltEngulfContinuationTrade=true");
 
 			Assert.Equal(0, code);
@@ -76,6 +79,21 @@ namespace NinjaScript.Tests
 			double fill = bars[signal + 1][0];
 			Assert.Contains(lines, l => l.Contains("MIT 'Profit target'") && Price(l) == (fill + bodies).ToString(CultureInfo.InvariantCulture));
 			Assert.Contains(lines, l => l.StartsWith("trade 'EngulfBonusTradeL' Long 1 @ " + fill + " -> 'Profit target' @ " + (fill + bodies) + " "));
+		}
+
+		[Fact]
+		public void ASecondEngulfLongAfterABreakEvenStopGetsItsStopAtStopTicksFromItsOwnFill()
+		{
+			var bars = Legs(Range(EngulfLong.Concat(Range()).Concat(EngulfLong).ToArray())).ToArray();
+			var (code, lines) = Start("TopAndBottomCatcherV6", Bars(bars), "DisallowHistoricalTrades=false", "TakeAltEngulfContinuationTrade=true");
+
+			Assert.Equal(0, code);
+			var signals = lines.Where(l => l.Contains("order Buy Market 'EngulfBonusTradeL'") && l.EndsWith("Working")).Select(BarOf).ToArray();
+			Assert.Equal(2, signals.Length);
+			var stops = lines.Where(l => l.Contains("StopMarket 'Stop loss'") && l.EndsWith("Working")).ToArray();
+			Assert.Contains(stops, l => BarOf(l) < signals[1] && Price(l) == bars[signals[0]][3].ToString(CultureInfo.InvariantCulture));
+			Assert.Contains(lines, l => l.StartsWith("trade 'EngulfBonusTradeL' Long 1 @ " + bars[signals[0] + 1][0] + " -> 'Profit target'"));
+			Assert.Equal((bars[signals[1] + 1][0] - 800 * 0.25).ToString(CultureInfo.InvariantCulture), Price(stops.First(l => BarOf(l) == signals[1] + 1)));
 		}
 
 		[Fact]

@@ -1294,9 +1294,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 			 // direction and average price. It reuses the tag from OnBarUpdate, so it replaces
 			 // that text rather than adding another.
 			 Draw.TextFixed(this, "Trender Fixed text_1","Top & Bottom Catcher Position " + Convert.ToString(Position.Quantity) + " "+ Convert.ToString(Position.MarketPosition) +". Average: "+ Convert.ToString(Position.AveragePrice) + "     Trade Name Append Text: " + TradeNameAppend, TextPosition.BottomLeft); 
-			// The plain and engulf modes both pass this test, so with the engulf mode on this
-			// block and the engulf block below can both run on the same fill.
-			if(TakeAltYellowTrade == false)
+			if(TakeAltYellowTrade == false && TakeAltEngulfContinuationTrade == false )
 			 {			
 				if(Position.MarketPosition == MarketPosition.Flat)
 					{		
