@@ -92,6 +92,35 @@ namespace NinjaScript.Tests
 		}
 
 		[Fact]
+		public void ABreakEvenMovesTheSlotsOwnStopAndLeavesNoStopForALaterEntry()
+		{
+			// Two breaks down out of the channel, each a slot-1 short.
+			var bars = Legs(Range.Concat(Down).Concat(Range).Concat(Down).ToArray()).ToArray();
+			var lines = Run(bars, SlotOneOnly.Concat(new[] { "StopToBreakEvenAfterAnyClosePastMidLineAndWhileGreen=true" }).ToArray());
+
+			var signals = lines.Where(l => l.Contains("order SellShort Market 'EngulferTrade1S.AppendTextHere'") && l.EndsWith("Working")).Select(BarOf).ToArray();
+			Assert.Equal(2, signals.Length);
+			Assert.Contains(lines, l => l.Contains("text=\"S1.BE\""));
+			Assert.Contains(lines, l => l.Contains("StopMarket 'EngulferS1Stop.AppendTextHere' qty=1 price=" + Text(bars[signals[0]][3]) + " "));
+			Assert.DoesNotContain(lines, l => l.Contains("'Stop loss'"));
+			Assert.Equal(2, lines.Count(l => l.StartsWith("trade 'EngulferTrade1S.AppendTextHere' Short 1") && l.Contains("-> 'EngulferS1Target.AppendTextHere'")));
+		}
+
+		[Fact]
+		public void AFixedTickTargetAndTheRedMoveToTheInnerBandAreSettings()
+		{
+			// A short break down whose fill bar closes back over the entry close, under the middle line.
+			var bars = Legs(Range.Concat(new[] { (2, -9.0), (3, 4.0), (10, 0.0) }).ToArray()).ToArray();
+			var lines = Run(bars, SlotOneOnly.Concat(new[] { "TargetTicks=8", "TargetToLowerBandAfterAnyClosePastMidLineAndWhileRed=true", "--plots" }).ToArray());
+
+			int fill = BarOf(lines.Single(l => l.Contains("fill Execution") && l.Contains("'EngulferTrade1S.AppendTextHere' Short 1")));
+			var targets = lines.Where(l => l.Contains("MIT 'EngulferS1Target.AppendTextHere'") && l.EndsWith("Working")).ToArray();
+			Assert.Contains("price=" + Text(bars[fill][0] - 8 * 0.25) + " ", targets[0]);
+			int moved = BarOf(lines.Single(l => l.Contains("text=\"S.RedTarMv\"")));
+			Assert.Equal(Value(lines.First(l => l.Contains(" plots ") && BarOf(l) == moved), "PlotD"), Value(targets[1], "price"), 5);
+		}
+
+		[Fact]
 		public void LicenceCallbackRefusesAStock()
 		{
 			var (code, lines) = Start("EngulferV1", Bars(Legs(Range)), "--type", "Stock");

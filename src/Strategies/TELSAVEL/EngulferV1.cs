@@ -732,13 +732,13 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                             #region yyyy
                             // Break-even: once a close is at or below both the entry close and the
                             // wide channel's midline, the Trade1 short stop is moved to the entry
-                            // close. SetStopLoss keys the stop to this entry name.
+                            // close. The same stop signal name changes the working stop order.
                             if ((StopToBreakEvenAfterAnyClosePastMidLineAndWhileGreen
                             && (Position.MarketPosition == MarketPosition.Short)
                             && (Close[0] <= ShortTargetChangeToLocationTrade1Short)
                             && (Close[0] <= (RegressionChannel1.Middle[0]))))
                             {
-                                SetStopLoss("EngulferTrade1S" + TradeNameAppend.ToString(), CalculationMode.Price, ShortTargetChangeToLocationTrade1Short, false);
+                                EngulferS1StopOrder = ExitShortStopMarket(0, true, Convert.ToInt32(DefaultQuantity), ShortTargetChangeToLocationTrade1Short, "EngulferS1Stop" + TradeNameAppend.ToString(), "EngulferTrade1S" + TradeNameAppend.ToString());
                                 Draw.Text(this, "Trender Text_93 " + Convert.ToString(CurrentBars[0]), "S1.BE", 0, Low[0] - 60 * TickSize);
                             }
 
@@ -997,7 +997,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                             && (Close[0] >= LongTargetChangeToLocationTrade1Long )
                             && (Close[0] >= (RegressionChannel1.Middle[0]))))
                             {
-                                SetStopLoss("EngulferTrade1L" + TradeNameAppend.ToString(), CalculationMode.Price, LongTargetChangeToLocationTrade1Long, false);
+                                EngulferL1StopOrder = ExitLongStopMarket(0, true, Convert.ToInt32(DefaultQuantity), LongTargetChangeToLocationTrade1Long, "EngulferL1Stop" + TradeNameAppend.ToString(), "EngulferTrade1L" + TradeNameAppend.ToString());
                                 Draw.Text(this, "Trender Text_94 " + Convert.ToString(CurrentBars[0]), "L.BE", 0, High[0] + 60 * TickSize);
                             }
 
@@ -1262,7 +1262,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                             && (Close[0] <= ShortTargetChangeToLocationTrade2Short)
                             && (Close[0] <= (RegressionChannel1.Middle[0]))))
                             {
-                                SetStopLoss("EngulferTrade2S" + TradeNameAppend.ToString(), CalculationMode.Price, ShortTargetChangeToLocationTrade2Short, false);
+                                EngulferS2StopOrder = ExitShortStopMarket(0, true, Convert.ToInt32(DefaultQuantity), ShortTargetChangeToLocationTrade2Short, "EngulferS2Stop" + TradeNameAppend.ToString(), "EngulferTrade2S" + TradeNameAppend.ToString());
                                 Draw.Text(this, "Trender Text_93 " + Convert.ToString(CurrentBars[0]), "S2.BE", 0, Low[0] - 60 * TickSize);
                             }
 
@@ -1496,7 +1496,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                             && (Close[0] >= LongTargetChangeToLocationTrade2Long )
                             && (Close[0] >= (RegressionChannel1.Middle[0]))))
                             {
-                                SetStopLoss("EngulferTrade2L" + TradeNameAppend.ToString(), CalculationMode.Price, LongTargetChangeToLocationTrade2Long , false);
+                                EngulferL2StopOrder = ExitLongStopMarket(0, true, Convert.ToInt32(DefaultQuantity), LongTargetChangeToLocationTrade2Long, "EngulferL2Stop" + TradeNameAppend.ToString(), "EngulferTrade2L" + TradeNameAppend.ToString());
                                 Draw.Text(this, "Trender Text_94 " + Convert.ToString(CurrentBars[0]), "L2.BE", 0, High[0] + 60 * TickSize);
                             }
 
@@ -1745,7 +1745,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                             && (Close[0] <= ShortTargetChangeToLocationTrade3Short)
                             && (Close[0] <= (RegressionChannel1.Middle[0]))))
                             {
-                                SetStopLoss("EngulferTrade3S" + TradeNameAppend.ToString(), CalculationMode.Price, ShortTargetChangeToLocationTrade3Short, false);
+                                EngulferS3StopOrder = ExitShortStopMarket(0, true, Convert.ToInt32(DefaultQuantity), ShortTargetChangeToLocationTrade3Short, "EngulferS3Stop" + TradeNameAppend.ToString(), "EngulferTrade3S" + TradeNameAppend.ToString());
                                 Draw.Text(this, "Trender Text_93 " + Convert.ToString(CurrentBars[0]), "S3.BE", 0, Low[0] - 60 * TickSize);
                             }
 
@@ -1982,7 +1982,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                             && (Close[0] >= LongTargetChangeToLocationTrade3Long )
                             && (Close[0] >= (RegressionChannel1.Middle[0]))))
                             {
-                                SetStopLoss("EngulferTrade3L" + TradeNameAppend.ToString(), CalculationMode.Price, LongTargetChangeToLocationTrade3Long , false);
+                                EngulferL3StopOrder = ExitLongStopMarket(0, true, Convert.ToInt32(DefaultQuantity), LongTargetChangeToLocationTrade3Long, "EngulferL3Stop" + TradeNameAppend.ToString(), "EngulferTrade3L" + TradeNameAppend.ToString());
                                 Draw.Text(this, "Trender Text_94 " + Convert.ToString(CurrentBars[0]), "L3.BE", 0, High[0] + 60 * TickSize);
                             }
 
@@ -2229,7 +2229,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                             && (Close[0] <= ShortTargetChangeToLocationTrade4Short)
                             && (Close[0] <= (RegressionChannel1.Middle[0]))))
                             {
-                                SetStopLoss("EngulferTrade4S" + TradeNameAppend.ToString(), CalculationMode.Price, ShortTargetChangeToLocationTrade4Short, false);
+                                EngulferS4StopOrder = ExitShortStopMarket(0, true, Convert.ToInt32(DefaultQuantity), ShortTargetChangeToLocationTrade4Short, "EngulferS4Stop" + TradeNameAppend.ToString(), "EngulferTrade4S" + TradeNameAppend.ToString());
                                 Draw.Text(this, "Trender Text_93 " + Convert.ToString(CurrentBars[0]), "S4.BE", 0, Low[0] - 60 * TickSize);
                             }
 
@@ -2463,7 +2463,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                             && (Close[0] >= LongTargetChangeToLocationTrade4Long)
                             && (Close[0] >= (RegressionChannel1.Middle[0]))))
                             {
-                                SetStopLoss("EngulferTrade4L" + TradeNameAppend.ToString(), CalculationMode.Price, LongTargetChangeToLocationTrade4Long, false);
+                                EngulferL4StopOrder = ExitLongStopMarket(0, true, Convert.ToInt32(DefaultQuantity), LongTargetChangeToLocationTrade4Long, "EngulferL4Stop" + TradeNameAppend.ToString(), "EngulferTrade4L" + TradeNameAppend.ToString());
                                 Draw.Text(this, "Trender Text_94 " + Convert.ToString(CurrentBars[0]), "L.BE", 0, High[0] + 60 * TickSize);
                             }
 
@@ -3129,7 +3129,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         [Range(0, int.MaxValue)]
         [NinjaScriptProperty] 
         [Display(Name = "TargetTicks", Order = 300, GroupName = "1. Standard Settings")]
-        int TargetTicks
+        public int TargetTicks
         { get; set; }
         /// <summary>
         /// A value of 0 sends no stop orders and draws the warning label on the chart.
@@ -3141,11 +3141,11 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         { get; set; }
         [NinjaScriptProperty]
         [Display(Name = "StopToBreakEvenAfterAnyClosePastMidLineAndWhileGreen", Order = 360, GroupName = "2. Advanced Use")]
-        bool StopToBreakEvenAfterAnyClosePastMidLineAndWhileGreen
+        public bool StopToBreakEvenAfterAnyClosePastMidLineAndWhileGreen
         { get; set; }
         [NinjaScriptProperty]
         [Display(Name = "TargetToLowerBandAfterAnyClosePastMidLineAndWhileRed", Order = 380, GroupName = "2. Advanced Use")]
-        bool TargetToLowerBandAfterAnyClosePastMidLineAndWhileRed
+        public bool TargetToLowerBandAfterAnyClosePastMidLineAndWhileRed
         { get; set; }
         /// <summary>
         /// This setting controls the target-switching blocks in OnBarUpdate, including the re-entry
