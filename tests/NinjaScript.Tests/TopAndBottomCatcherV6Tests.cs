@@ -96,10 +96,13 @@ namespace NinjaScript.Tests
 			Assert.Equal((bars[signals[1] + 1][0] - 800 * 0.25).ToString(CultureInfo.InvariantCulture), Price(stops.First(l => BarOf(l) == signals[1] + 1)));
 		}
 
+		// A long out of a fall, reversed into a short by a later break down.
+		static readonly (int, double)[] Reversal = { (21, -18), (19, -7), (25, -18), (8, -4), (14, -4), (12, 12), (10, 0) };
+
 		[Fact]
 		public void AShortSetupWhileLongExitsTheLongAndEntersShortOnTheSameBar()
 		{
-			var (code, lines) = Start("TopAndBottomCatcherV6", Bars(Legs(Range((21, -18), (19, -7), (25, -18), (8, -4), (14, -4), (12, 12), (10, 0)))), "DisallowHistoricalTrades=false");
+			var (code, lines) = Start("TopAndBottomCatcherV6", Bars(Legs(Range(Reversal))), "DisallowHistoricalTrades=false");
 
 			Assert.Equal(0, code);
 			var exit = lines.Single(l => l.Contains("fill Execution") && l.Contains("'Sell' Short 1"));
@@ -108,6 +111,26 @@ namespace NinjaScript.Tests
 			Assert.True(System.Array.IndexOf(lines, exit) < System.Array.IndexOf(lines, entry));
 			Assert.Contains(lines, l => l.StartsWith("trade 'TopAndBottomCatcherL.AppendTextHere' Long 1 @") && l.Contains("-> 'Sell' @"));
 			Assert.DoesNotContain(lines, l => l.Contains("'Close position'"));
+		}
+
+		[Fact]
+		public void AfterTheReversedShortLeavesAtItsTargetALaterShortSetupEntersAgain()
+		{
+			// The reversed short falls to its target, then a new channel forms and six bars climb out of it.
+			var legs = Reversal.Concat(new[] { (10, -26.0) }).Concat(Range((1, 3), (1, 3), (1, 3), (1, 3), (1, 3), (1, 3), (20, -30), (10, 0))).ToArray();
+			var (code, lines) = Start("TopAndBottomCatcherV6", Bars(Legs(Range(legs))), "DisallowHistoricalTrades=false");
+
+			Assert.Equal(0, code);
+			Assert.Equal(2, lines.Count(l => l.StartsWith("trade 'TopAndBottomCatcherS.AppendTextHere' Short 1 @") && l.Contains("-> 'Profit target'")));
+		}
+
+		[Fact]
+		public void AFixedTickTargetIsASetting()
+		{
+			var (code, lines) = Start("TopAndBottomCatcherV6", Bars(Breakout), "DisallowHistoricalTrades=false", "TargetTicksOPTIONALOrLeaveAsZeroForBuiltInTargeting=8");
+
+			Assert.Equal(0, code);
+			Assert.Equal((Breakout[156][0] - 8 * 0.25).ToString(CultureInfo.InvariantCulture), Price(lines.First(l => l.Contains("MIT 'Profit target'"))));
 		}
 
 		[Fact]

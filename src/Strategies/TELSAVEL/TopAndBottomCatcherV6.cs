@@ -1294,6 +1294,8 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 			 // direction and average price. It reuses the tag from OnBarUpdate, so it replaces
 			 // that text rather than adding another.
 			 Draw.TextFixed(this, "Trender Fixed text_1","Top & Bottom Catcher Position " + Convert.ToString(Position.Quantity) + " "+ Convert.ToString(Position.MarketPosition) +". Average: "+ Convert.ToString(Position.AveragePrice) + "     Trade Name Append Text: " + TradeNameAppend, TextPosition.BottomLeft); 
+			// A fill that leaves a position open ends a reversal's bypass, so the next flat fill resets.
+			if(Position.MarketPosition != MarketPosition.Flat) BypassOnExecUpdate = false;
 			if(TakeAltYellowTrade == false && TakeAltEngulfContinuationTrade == false )
 			 {			
 				if(Position.MarketPosition == MarketPosition.Flat)
@@ -1487,7 +1489,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         [NinjaScriptPropertyAttribute]
         [Range(0, int.MaxValue)]
         [Display(Name="TargetTicksOPTIONALOrLeaveAsZeroForBuiltInTargeting", Order=300, GroupName="1. Standard Settings")]
-        private int TargetTicksOPTIONALOrLeaveAsZeroForBuiltInTargeting
+        public int TargetTicksOPTIONALOrLeaveAsZeroForBuiltInTargeting
         { get; set; }
         
         [NinjaScriptPropertyAttribute]
