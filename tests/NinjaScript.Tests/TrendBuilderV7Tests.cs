@@ -39,6 +39,15 @@ namespace NinjaScript.Tests
 		}
 
 		[Fact]
+		public void ByDefaultTheTargetIsItsOneTickMinimumFromTheFill()
+		{
+			var trades = Start("TrendBuilderV7", RallyThenDrop, "DisallowHistoricalTrades=false").Lines.Where(l => l.StartsWith("trade ")).ToArray();
+
+			Assert.NotEmpty(trades);
+			Assert.All(trades, t => Assert.Equal("1", Trade.Match(t).Groups[6].Value));
+		}
+
+		[Fact]
 		public void DisallowHistoricalTradesPlacesOrdersOnlyInRealtime()
 		{
 			var (code, lines) = Start("TrendBuilderV7", RallyThenDrop, "--realtime-from", "200", "DisallowHistoricalTrades=true", "TargetTicks=8", "StopTicks=4");

@@ -93,7 +93,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                 IsInstantiatedOnEachOptimizationIteration	= true;
 				LongTrades 									= true;
                 ShortTrades 								= true;
-                TargetTicks 								= 0;
+                TargetTicks 								= 1;
                 StopTicks 									= 0;
                 UseCoilLimiterForLongs 						= false;
                 UseCoilLimiterForShorts 					= false;
@@ -704,10 +704,12 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             buttonsArray = new Button[4];
 
             int i = 0;
-            // Each pass recreates all four buttons, so only the last pass's instances survive. The
-            // gray styling applies only to indexes 1 and 2, where i % 3 is not 0.
+            // The first pass creates all four buttons. The gray styling applies only to indexes 1
+            // and 2, where i % 3 is not 0.
             for (i = 0; i < 4; i++)
             {
+				if (i == 0)
+				{
                  buttonsArray[0] = new Button
                  {
                      Content = string.Format("Suspend", 4),
@@ -740,6 +742,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                      Padding = new Thickness(0, 0, 0, 0),
                      Style = style
                  };
+				}
 
 				if (i % 3 != 0)
 				{
