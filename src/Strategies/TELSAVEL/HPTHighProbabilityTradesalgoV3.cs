@@ -335,7 +335,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 		/// </summary>
 		[Display(Name="TurnStuffOff", Order=3000, GroupName="Parameters")]
 		[NinjaScriptProperty]
-		bool TurnStuffOff
+		public bool TurnStuffOff
 		{ get; set; }
 		#endregion
 		
