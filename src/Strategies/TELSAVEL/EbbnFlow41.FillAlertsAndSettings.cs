@@ -35,14 +35,14 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 		   								// email.
 		   								if (Position.MarketPosition == MarketPosition.Flat )
 		   									{
-				   								Print((execution).ToString());
+				   								Print(execution.ToString());
 				   									// A value of 0 means an exit with this signal name
 				   									// happened on the current bar. The names here must
 				   									// match the exit signal names used where the orders
 				   									// are submitted, or no exit email is sent.
 				   									if ( BarsSinceExitExecution(0, "Profit target", 0) == 0 )
 				   									{
-				   										Print((execution).ToString());
+				   										Print(execution.ToString());
 				   										// These paired checks differ only in body text. With
 				   										// MicroInstrumentExists on, the body also names the
 				   										// "M"-prefixed symbol. The subject is the same
@@ -137,7 +137,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 		   							// mirrors this with the opposite values.
 		   							if (Set1stPendingShortOrderCount > 0 && Position.MarketPosition == MarketPosition.Short )
 		   								{
-		   								Print((execution).ToString());
+		   								Print(execution.ToString());
 										// These reset values must match the ones the entry logic
 										// starts from. If they differ, the next setup would
 										// compare against stale levels from the trade that just
