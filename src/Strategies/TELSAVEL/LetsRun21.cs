@@ -48,12 +48,12 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             else if (State == State.Historical)
             {
                 if (ChartControl != null)
-                    ChartControl.Dispatcher.InvokeAsync(new Action(() => iy()));
+                    ChartControl.Dispatcher.InvokeAsync(new Action(() => CallCreateWPFControls()));
             }
             else if (State == State.Terminated)
             {
                 if (ChartControl != null)
-                    ChartControl.Dispatcher.InvokeAsync(new Action(() => iz()));
+                    ChartControl.Dispatcher.InvokeAsync(new Action(() => CallDisposeWPFControls()));
             }
         }
 
@@ -322,7 +322,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             // item, so the result is the same.
             foreach (System.Windows.Controls.TabItem tab in chartWindow.MainTabControl.Items)
             {
-                if ((tab.Content as NinjaTrader.Gui.Chart.ChartTab).ChartControl == ChartControl && tab == (System.Windows.Controls.TabItem)chartWindow.MainTabControl.SelectedItem)
+                if ((tab.Content as NinjaTrader.Gui.Chart.ChartTab).ChartControl == ChartControl && tab == chartWindow.MainTabControl.SelectedItem)
                     tabSelected = true;
             }
             return tabSelected;
@@ -370,10 +370,9 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                 return true;
         }
         /// <summary>
-        /// Thin wrapper that only builds the controls; inserting them into the grid is a separate
-        /// step.
+        /// Thin wrapper around creating the controls.
         /// </summary>
-        private void iy()
+        private void CallCreateWPFControls()
         {
             CreateWPFControls();
         }
@@ -381,7 +380,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         /// <summary>
         /// Thin wrapper around disposing the controls.
         /// </summary>
-        private void iz()
+        private void CallDisposeWPFControls()
         {
             DisposeWPFControls();
         }
