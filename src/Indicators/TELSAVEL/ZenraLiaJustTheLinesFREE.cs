@@ -108,7 +108,7 @@ namespace NinjaTrader.NinjaScript.Indicators.TELSAVEL
 		
 		   
         #region misc
-        private bool hw()
+        private bool IsNotIndexInstrument()
         {
 		if(Instrument.MasterInstrument.InstrumentType == InstrumentType.Index)
 		   return false;
