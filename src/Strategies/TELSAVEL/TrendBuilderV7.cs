@@ -712,7 +712,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 				{
                  buttonsArray[0] = new Button
                  {
-                     Content = string.Format("Suspend", 4),
+                     Content = "Suspend",
                      Height = 30,
                      Margin = new Thickness(0, 0, 0, 0),
                      Padding = new Thickness(0, 0, 0, 0),
@@ -720,7 +720,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                  };
                  buttonsArray[1] = new Button
                  {
-                     Content = string.Format("Resume", 4),
+                     Content = "Resume",
                      Height = 30,
                      Margin = new Thickness(0, 0, 0, 0),
                      Padding = new Thickness(0, 0, 0, 0),
@@ -728,7 +728,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                  };
                  buttonsArray[2] = new Button
                  {
-                     Content = string.Format("Suspend", 4),
+                     Content = "Suspend",
                      Height = 30,
                      Margin = new Thickness(0, 0, 0, 0),
                      Padding = new Thickness(0, 0, 0, 0),
@@ -736,7 +736,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                  };
                  buttonsArray[3] = new Button
                  {
-                     Content = string.Format("Resume", 4),
+                     Content = "Resume",
                      Height = 30,
                      Margin = new Thickness(0, 0, 0, 0),
                      Padding = new Thickness(0, 0, 0, 0),
