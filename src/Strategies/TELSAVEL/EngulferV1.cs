@@ -15,7 +15,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         private bool								Donotrunsetequaltotruebecausealwaysfalse			= false; //this is set false so intended
         private int									Barcount0											= 0;
         private	bool								Slowtoppingpreventerstep1							= false;
-        private	bool								Slowbottomingpreventerstp1							= false;
+        private	bool								Slowbottomingpreventerstep1							= false;
    
         private int									Barcount1											= 0;
         private int									Barcount2											= 0;
@@ -28,7 +28,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         private int									LRISecondBreakoutLimiterONWATCHSwitch				= 0;
         private bool								LRISecondBreakoutLimiterACTUALSwitch				= false;
         private bool								LRISecondDipLimiterACTUALSwitch						= false;
-        int                                         BarsBetweenExecutions                               = 0;
+        int                                         LastBlockedEntryBar                                 = 0;
 
 
 ////4 trades constructs
@@ -247,9 +247,9 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                 Donotrunsetequaltotruebecausealwaysfalse= false; //this is set false so intended
                 Barcount0								= 0;
                 Slowtoppingpreventerstep1				= false;
-                Slowbottomingpreventerstp1				= false;
+                Slowbottomingpreventerstep1				= false;
 
-                BarsBetweenExecutions                   = 0;
+                LastBlockedEntryBar                     = 0;
 
                                             changedisableTrade4Short	= false;
                                             changeLongdisableTrade4Long	= false;

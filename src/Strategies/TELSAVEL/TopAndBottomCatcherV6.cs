@@ -32,7 +32,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 		private bool 	Donotrunsetequaltotruebecausealwaysfalse;
 		private int 	Barcount0;
 		private bool 	Slowtoppingpreventerstep1;
-		private bool 	Slowbottomingpreventerstp1;
+		private bool 	Slowbottomingpreventerstep1;
 		private int 	Barcount1;
 		private int 	Barcount2;
 		private int 	Barcount3;
@@ -43,7 +43,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 		private int 	LRISecondBreakoutLimiterONWATCHSwitch;
 		private bool	LRISecondBreakoutLimiterACTUALSwitch;
 		private bool	LRISecondDipLimiterACTUALSwitch;
-		private int 	BarsBetweenExecutions;
+		private int 	LastBlockedEntryBar;
 
 		private bool 	InShortingRegimine;
 		private double 	ShortTargetChangeToLocation;
@@ -115,8 +115,8 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 				Donotrunsetequaltotruebecausealwaysfalse = false;
 				Barcount0 = 0;
 				Slowtoppingpreventerstep1 = false;
-				Slowbottomingpreventerstp1 = false;
-				BarsBetweenExecutions = 0;
+				Slowbottomingpreventerstep1 = false;
+				LastBlockedEntryBar = 0;
 				
 				changedisable = false;
 				changeLongdisable = false;

@@ -33,7 +33,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 		private int Barcount0 									= 0;
 		
 		private bool Slowtoppingpreventerstep1 					= false;
-		private bool Slowbottomingpreventerstp1 				= false;
+		private bool Slowbottomingpreventerstep1 				= false;
 		
 		private int Barcount1, Barcount2, Barcount3, Barcount4, Barcount5, Barcount6;
 		
@@ -42,7 +42,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 		private bool LRISecondBreakoutLimiterACTUALSwitch 		= false;
 		private bool LRISecondDipLimiterACTUALSwitch 			= false;
 		
-		private int BarsBetweenExecutions						= 0;
+		private int LastBlockedEntryBar						= 0;
 		
 		private bool runonce3									= false;
 		
@@ -102,8 +102,8 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                 Donotrunsetequaltotruebecausealwaysfalse 	= false;
                 Barcount0 									= 0;
                 Slowtoppingpreventerstep1 					= false;
-                Slowbottomingpreventerstp1 					= false;
-                BarsBetweenExecutions						= 0;
+                Slowbottomingpreventerstep1 					= false;
+                LastBlockedEntryBar						= 0;
                 WaitXbarsBetweenExecutions					= 0;
                 Runonce2									= false;
 				TradeNameAppend 							= ".AppendTextHere";
@@ -367,9 +367,9 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 			}
 			
 			
-			if (LinRegIntercept1[1] < RegressionChannel2.Lower[1] && LinRegIntercept1[1] > RegressionChannel1.Lower[1] && LinRegIntercept1[1] < LinRegIntercept1[2] && LinRegIntercept1[0] > LinRegIntercept1[1]  && ((Position.MarketPosition == MarketPosition.Short || ((State == State.Historical) && (DisallowHistoricalTrades== true) && ImperfectSynthesizedShortWhenHistoricalTradesExcludedForCoilUse == true)) && Slowbottomingpreventerstp1 == false && UseCoilLimiterForShorts == true )  || ((LinRegIntercept1[1] < RegressionChannel2.Middle[1] && LinRegIntercept1[1] > RegressionChannel2.Lower[1] && LinRegIntercept1[1] < LinRegIntercept1[2] && LinRegIntercept1[0] > LinRegIntercept1[1]  && (Position.MarketPosition == MarketPosition.Short || ((State == State.Historical) && (DisallowHistoricalTrades== true) && ImperfectSynthesizedShortWhenHistoricalTradesExcludedForCoilUse == true)) && Slowbottomingpreventerstp1 == false && UseCoilLimiterForShorts == true)))
+			if (LinRegIntercept1[1] < RegressionChannel2.Lower[1] && LinRegIntercept1[1] > RegressionChannel1.Lower[1] && LinRegIntercept1[1] < LinRegIntercept1[2] && LinRegIntercept1[0] > LinRegIntercept1[1]  && ((Position.MarketPosition == MarketPosition.Short || ((State == State.Historical) && (DisallowHistoricalTrades== true) && ImperfectSynthesizedShortWhenHistoricalTradesExcludedForCoilUse == true)) && Slowbottomingpreventerstep1 == false && UseCoilLimiterForShorts == true )  || ((LinRegIntercept1[1] < RegressionChannel2.Middle[1] && LinRegIntercept1[1] > RegressionChannel2.Lower[1] && LinRegIntercept1[1] < LinRegIntercept1[2] && LinRegIntercept1[0] > LinRegIntercept1[1]  && (Position.MarketPosition == MarketPosition.Short || ((State == State.Historical) && (DisallowHistoricalTrades== true) && ImperfectSynthesizedShortWhenHistoricalTradesExcludedForCoilUse == true)) && Slowbottomingpreventerstep1 == false && UseCoilLimiterForShorts == true)))
 			{
-				Slowbottomingpreventerstp1 = true;
+				Slowbottomingpreventerstep1 = true;
 			}
 
 		
@@ -395,18 +395,18 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 				ImperfectSynthesizedLongWhenHistoricalTradesExcludedForCoilUse = false;
 			}
 
-			if (LinRegIntercept1[1] < RegressionChannel2.Lower[1] && LinRegIntercept1[0] > RegressionChannel2.Lower[0] && Slowbottomingpreventerstp1 == true || LinRegIntercept1[1] < RegressionChannel2.Middle[1] && LinRegIntercept1[0] > RegressionChannel2.Middle[0] && Slowbottomingpreventerstp1 == true)
+			if (LinRegIntercept1[1] < RegressionChannel2.Lower[1] && LinRegIntercept1[0] > RegressionChannel2.Lower[0] && Slowbottomingpreventerstep1 == true || LinRegIntercept1[1] < RegressionChannel2.Middle[1] && LinRegIntercept1[0] > RegressionChannel2.Middle[0] && Slowbottomingpreventerstep1 == true)
 			{				
 				LRISwitchTrueWhenBelowRG = false;
-				Slowbottomingpreventerstp1 = false;
+				Slowbottomingpreventerstep1 = false;
 				ImperfectSynthesizedShortWhenHistoricalTradesExcludedForCoilUse = false;
 				Draw.Text(this, "Trender Text_coilddown " + Convert.ToString(CurrentBars[0]), "Coil Down Preventer", 0, High[0] + 60 * TickSize);
 				Draw.VerticalLine(this, "Trender Text_coillined " + Convert.ToString(CurrentBars[0]), 0, Brushes.Orange);
 			}
 
- 			if (LinRegIntercept1[1] < RegressionChannel2.Lower[1] && LinRegIntercept1[0] < RegressionChannel1.Lower[0] && Slowbottomingpreventerstp1 == true || LinRegIntercept1[1] < RegressionChannel2.Middle[1] && LinRegIntercept1[0] < RegressionChannel2.Lower[0] && Slowbottomingpreventerstp1 == true && LinRegIntercept1[1] > RegressionChannel2.Lower[1])
+ 			if (LinRegIntercept1[1] < RegressionChannel2.Lower[1] && LinRegIntercept1[0] < RegressionChannel1.Lower[0] && Slowbottomingpreventerstep1 == true || LinRegIntercept1[1] < RegressionChannel2.Middle[1] && LinRegIntercept1[0] < RegressionChannel2.Lower[0] && Slowbottomingpreventerstep1 == true && LinRegIntercept1[1] > RegressionChannel2.Lower[1])
 			{
-				Slowbottomingpreventerstp1 = false;
+				Slowbottomingpreventerstep1 = false;
 				ImperfectSynthesizedShortWhenHistoricalTradesExcludedForCoilUse = false;
 			}
 						
@@ -434,10 +434,10 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 				{
 					if (If2ndYLBreakoutDisallowLongsUntilYLtouchesMid == false || (If2ndYLBreakoutDisallowLongsUntilYLtouchesMid == true && LRISecondBreakoutLimiterACTUALSwitch == false)) 
 					{
-						// BarsBetweenExecutions holds the first bar index that may not trade; the
-						// next entry needs CurrentBar strictly past it. Example: a fill on bar 500
+						// LastBlockedEntryBar holds the last bar index that may not trade; the
+						// next entry needs CurrentBar strictly past it. Example: an entry on bar 500
 						// with a wait of 3 stores 503, so bar 504 is the earliest next entry.
-						if (WaitXbarsBetweenExecutions == 0 || (WaitXbarsBetweenExecutions > 0 && BarsBetweenExecutions < CurrentBar))
+						if (WaitXbarsBetweenExecutions == 0 || (WaitXbarsBetweenExecutions > 0 && LastBlockedEntryBar < CurrentBar))
 						{
 							if (Button12SuspendTrading == false)
 							{
@@ -451,7 +451,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 								// the same counter.
 								if (WaitXbarsBetweenExecutions > 0)
 								{
-									BarsBetweenExecutions = CurrentBar + WaitXbarsBetweenExecutions;
+									LastBlockedEntryBar = CurrentBar + WaitXbarsBetweenExecutions;
 
 								}
 							}	
@@ -485,7 +485,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 				{
 					if (If2ndYLIDipDisallowShortsUntilYLItouchesMid == false || (If2ndYLIDipDisallowShortsUntilYLItouchesMid == true && LRISecondDipLimiterACTUALSwitch == false))
 					{
-						if (WaitXbarsBetweenExecutions == 0 || (WaitXbarsBetweenExecutions > 0 && BarsBetweenExecutions < CurrentBar))
+						if (WaitXbarsBetweenExecutions == 0 || (WaitXbarsBetweenExecutions > 0 && LastBlockedEntryBar < CurrentBar))
 						{
 							if (Button12SuspendTrading == false)
 							{
@@ -493,7 +493,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 							
                         		if (WaitXbarsBetweenExecutions > 0)
 								{
-									BarsBetweenExecutions = CurrentBar + WaitXbarsBetweenExecutions;
+									LastBlockedEntryBar = CurrentBar + WaitXbarsBetweenExecutions;
 								}
 							}
 						}	
