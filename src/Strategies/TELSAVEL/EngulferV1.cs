@@ -56,10 +56,10 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         private	bool								InRedLongTargetMoveRunOnceTrade1Long				= false;
         private bool								BypassOnExecUpdateTrade1Short						= false;
         private bool								BypassOnExecUpdateTrade1Long						= false;
-        private bool								YellowOrdinaryShortTargetchangedisableTrade1Shortd	= false;
-        private bool								YellowOrdinaryLongTargetchangedisableTrade1Shortd	= false;
-        private bool								EngulfOrdinaryShortTargetchangedisableTrade1Shortd	= false;
-        private bool								EngulfOrdinaryLongTargetchangedisableTrade1Shortd	= false;
+        private bool								YellowOrdinaryShortTargetChangeDisabledTrade1Short	= false;
+        private bool								YellowOrdinaryLongTargetChangeDisabledTrade1Long	= false;
+        private bool								EngulfOrdinaryShortTargetChangeDisabledTrade1Short	= false;
+        private bool								EngulfOrdinaryLongTargetChangeDisabledTrade1Long	= false;
 
         private NinjaTrader.Cbi.Order				Long1ordervar;
         private NinjaTrader.Cbi.Order				Short1ordervar;
@@ -84,10 +84,10 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         private bool								InRedShortTargetMoveRunOnceTrade2Short				= false;
         private	bool								InRedLongTargetMoveRunOnceTrade2Long				= false;
         private bool								BypassOnExecUpdateTrade2							= false;
-        private bool								YellowOrdinaryShortTargetchangedisableTrade2Shortd	= false;
-        private bool								YellowOrdinaryLongTargetchangedisableTrade2Shortd	= false;
-        private bool								EngulfOrdinaryShortTargetchangedisableTrade2Shortd	= false;
-        private bool								EngulfOrdinaryLongTargetchangedisableTrade2Shortd	= false;
+        private bool								YellowOrdinaryShortTargetChangeDisabledTrade2Short	= false;
+        private bool								YellowOrdinaryLongTargetChangeDisabledTrade2Long	= false;
+        private bool								EngulfOrdinaryShortTargetChangeDisabledTrade2Short	= false;
+        private bool								EngulfOrdinaryLongTargetChangeDisabledTrade2Long	= false;
 
         private NinjaTrader.Cbi.Order				Long2ordervar;
         private NinjaTrader.Cbi.Order				Short2ordervar;
@@ -112,10 +112,10 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         private bool								InRedShortTargetMoveRunOnceTrade3Short				= false;
         private	bool								InRedLongTargetMoveRunOnceTrade3Long				= false;
         private bool								BypassOnExecUpdateTrade3							= false;
-        private bool								YellowOrdinaryShortTargetchangedisableTrade3Shortd	= false;
-        private bool								YellowOrdinaryLongTargetchangedisableTrade3Shortd	= false;
-        private bool								EngulfOrdinaryShortTargetchangedisableTrade3Shortd	= false;
-        private bool								EngulfOrdinaryLongTargetchangedisableTrade3Shortd	= false;
+        private bool								YellowOrdinaryShortTargetChangeDisabledTrade3Short	= false;
+        private bool								YellowOrdinaryLongTargetChangeDisabledTrade3Long	= false;
+        private bool								EngulfOrdinaryShortTargetChangeDisabledTrade3Short	= false;
+        private bool								EngulfOrdinaryLongTargetChangeDisabledTrade3Long	= false;
 
         private NinjaTrader.Cbi.Order				Long3ordervar;
         private NinjaTrader.Cbi.Order				Short3ordervar;
@@ -140,10 +140,10 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         private bool								InRedShortTargetMoveRunOnceTrade4Short				= false;
         private	bool								InRedLongTargetMoveRunOnceTrade4Long				= false;
         private bool								BypassOnExecUpdateTrade4							= false;
-        private bool								YellowOrdinaryShortTargetchangedisableTrade4Shortd	= false;
-        private bool								YellowOrdinaryLongTargetchangedisableTrade4Shortd	= false;
-        private bool								EngulfOrdinaryShortTargetchangedisableTrade4Shortd	= false;
-        private bool								EngulfOrdinaryLongTargetchangedisableTrade4Shortd	= false;
+        private bool								YellowOrdinaryShortTargetChangeDisabledTrade4Short	= false;
+        private bool								YellowOrdinaryLongTargetChangeDisabledTrade4Long	= false;
+        private bool								EngulfOrdinaryShortTargetChangeDisabledTrade4Short	= false;
+        private bool								EngulfOrdinaryLongTargetChangeDisabledTrade4Long	= false;
 
         private NinjaTrader.Cbi.Order				Long4ordervar;
         private NinjaTrader.Cbi.Order				Short4ordervar;
@@ -575,7 +575,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                 // at 101.5 (body 1.5) give 100 - 3.5 = 96.5.
                                                 ShortTargetOriginalLocationTrade1Short = Close[0] - (Math.Abs(Open[1] - Close[1]) + Math.Abs(Open[0] - Close[0]));
                                                 InShortingRegimineTrade1Short = true;
-                                                EngulfOrdinaryShortTargetchangedisableTrade1Shortd = false;
+                                                EngulfOrdinaryShortTargetChangeDisabledTrade1Short = false;
                                             }
                                         }
                                     }
@@ -610,7 +610,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                 // The label tag includes the bar number, so each bar keeps its own
                                 // chart label.
                                 Draw.Text(this, "Trender Text_91s " + Convert.ToString(CurrentBars[0]), "1", 0, (Low[0] + -60 * TickSize));
-                                EngulfOrdinaryShortTargetchangedisableTrade1Shortd = true;
+                                EngulfOrdinaryShortTargetChangeDisabledTrade1Short = true;
                             }
                             #endregion
                             #region OOO
@@ -642,7 +642,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 Draw.Text(this, "Trender Text_92s " + Convert.ToString(CurrentBars[0]), "2", 0, (Low[0] + -60 * TickSize));
 
-                                EngulfOrdinaryShortTargetchangedisableTrade1Shortd = false;
+                                EngulfOrdinaryShortTargetChangeDisabledTrade1Short = false;
                             }
 
 
@@ -725,7 +725,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 ShortTargetChangeToLocationTrade1Short = Close[0];
                                 InShortingRegimineTrade1Short = true;
-                                EngulfOrdinaryShortTargetchangedisableTrade1Shortd = false;
+                                EngulfOrdinaryShortTargetChangeDisabledTrade1Short = false;
                             }
 
                             #endregion
@@ -859,7 +859,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                 // bodies 2 and 1.5 gives 103.5.
                                                 LongTargetOriginalLocationTrade1Long = Close[0] + (Math.Abs(Open[1] - Close[1]) + Math.Abs(Open[0] - Close[0]));
                                                 InBuyingRegimineTrade1Long = true;
-                                                EngulfOrdinaryLongTargetchangedisableTrade1Shortd = false;
+                                                EngulfOrdinaryLongTargetChangeDisabledTrade1Long = false;
                                             }
                                         }
                                     }
@@ -887,7 +887,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 changeLongdisableTrade1Long = true;
                                 Draw.Text(this, "Trender Text_91 " + Convert.ToString(CurrentBars[0]), "1", 0, (High[0] + 360 * TickSize));
-                                EngulfOrdinaryLongTargetchangedisableTrade1Shortd = true;
+                                EngulfOrdinaryLongTargetChangeDisabledTrade1Long = true;
                             }
                             #endregion
                             #region OOO
@@ -913,7 +913,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 Draw.Text(this, "Trender Text_92 " + Convert.ToString(CurrentBars[0]), "2", 0, (High[0] + 60 * TickSize));
 
-                                EngulfOrdinaryLongTargetchangedisableTrade1Shortd = false;
+                                EngulfOrdinaryLongTargetChangeDisabledTrade1Long = false;
                             }
 
                             // If the long sequence was reset before three bars passed, the long is
@@ -985,7 +985,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                 LongTargetChangeToLocationTrade1Long = Close[0];
 
                                 InBuyingRegimineTrade1Long = true;
-                                EngulfOrdinaryLongTargetchangedisableTrade1Shortd = false;
+                                EngulfOrdinaryLongTargetChangeDisabledTrade1Long = false;
                             }
                             #endregion
                             #region ZZZZ
@@ -1116,7 +1116,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                 ShortTargetChangeToLocationTrade2Short = Close[0];
                                                 ShortTargetOriginalLocationTrade2Short = Close[0] - (Math.Abs(Open[1] - Close[1]) + Math.Abs(Open[0] - Close[0]));
                                                 InShortingRegimineTrade2Short = true;
-                                                EngulfOrdinaryShortTargetchangedisableTrade2Shortd = false;
+                                                EngulfOrdinaryShortTargetChangeDisabledTrade2Short = false;
                                             }
                                         }
                                     }
@@ -1142,7 +1142,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 changedisableTrade2Short = true;
                                 Draw.Text(this, "Trender Text_91s " + Convert.ToString(CurrentBars[0]), "1", 0, (Low[0] + -60 * TickSize));
-                                EngulfOrdinaryShortTargetchangedisableTrade2Shortd = true;
+                                EngulfOrdinaryShortTargetChangeDisabledTrade2Short = true;
                             }
                             #endregion
                             #region OOO
@@ -1175,7 +1175,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 Draw.Text(this, "Trender Text_92s " + Convert.ToString(CurrentBars[0]), "2", 0, (Low[0] + -60 * TickSize));
 
-                                EngulfOrdinaryShortTargetchangedisableTrade2Shortd = false;
+                                EngulfOrdinaryShortTargetChangeDisabledTrade2Short = false;
                             }
 
 
@@ -1253,7 +1253,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 ShortTargetChangeToLocationTrade2Short = Close[0];
                                 InShortingRegimineTrade2Short = true;
-                                EngulfOrdinaryShortTargetchangedisableTrade2Shortd = false;
+                                EngulfOrdinaryShortTargetChangeDisabledTrade2Short = false;
                             }
                             #endregion
                             #region yyyy
@@ -1368,7 +1368,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                 LongTargetChangeToLocationTrade2Long = Close[0];
                                                 LongTargetOriginalLocationTrade2Long = Close[0] + (Math.Abs(Open[1] - Close[1]) + Math.Abs(Open[0] - Close[0]));
                                                 InBuyingRegimineTrade2Long = true;
-                                                EngulfOrdinaryLongTargetchangedisableTrade2Shortd = false;
+                                                EngulfOrdinaryLongTargetChangeDisabledTrade2Long = false;
                                             }
                                         }
                                     }
@@ -1394,7 +1394,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 changeLongdisableTrade2Long = true;
                                 Draw.Text(this, "Trender Text_91 " + Convert.ToString(CurrentBars[0]), "1", 0, (High[0] + 360 * TickSize));
-                                EngulfOrdinaryLongTargetchangedisableTrade2Shortd = true;
+                                EngulfOrdinaryLongTargetChangeDisabledTrade2Long = true;
                             }
                             #endregion
                             #region OOO
@@ -1418,7 +1418,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 Draw.Text(this, "Trender Text_92 " + Convert.ToString(CurrentBars[0]), "2", 0, (High[0] + 60 * TickSize));
 
-                                EngulfOrdinaryLongTargetchangedisableTrade2Shortd = false;
+                                EngulfOrdinaryLongTargetChangeDisabledTrade2Long = false;
                             }
 
                             if (((LongSequenceViolatingBarTrade2 + 3) == CurrentBars[0]) && UseTargetSwitchingWithZeroTickTargetTHISISMORECONSERVATIVE && (InBuyingRegimineTrade2Long == false))
@@ -1486,7 +1486,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 LongTargetChangeToLocationTrade2Long = Close[0];
                                 InBuyingRegimineTrade2Long = true;
-                                EngulfOrdinaryLongTargetchangedisableTrade2Shortd = false;
+                                EngulfOrdinaryLongTargetChangeDisabledTrade2Long = false;
                             }
                             #endregion
                             #region ZZZZ
@@ -1606,7 +1606,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                 ShortTargetChangeToLocationTrade3Short = Close[0];
                                                 ShortTargetOriginalLocationTrade3Short = Close[0] - (Math.Abs(Open[1] - Close[1]) + Math.Abs(Open[0] - Close[0]));
                                                 InShortingRegimineTrade3Short = true;
-                                                EngulfOrdinaryShortTargetchangedisableTrade3Shortd = false;
+                                                EngulfOrdinaryShortTargetChangeDisabledTrade3Short = false;
                                             }
                                         }
                                     }
@@ -1632,7 +1632,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 changedisableTrade3Short = true;
                                 Draw.Text(this, "Trender Text_91s " + Convert.ToString(CurrentBars[0]), "1froms3", 0, (Low[0] + -60 * TickSize));
-                                EngulfOrdinaryShortTargetchangedisableTrade3Shortd = true;
+                                EngulfOrdinaryShortTargetChangeDisabledTrade3Short = true;
                             }
                             #endregion
                             #region OOO
@@ -1658,7 +1658,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                 }
 
                                 Draw.Text(this, "Trender Text_92s " + Convert.ToString(CurrentBars[0]), "2", 0, (Low[0] + -60 * TickSize));
-                                EngulfOrdinaryShortTargetchangedisableTrade3Shortd = false;
+                                EngulfOrdinaryShortTargetChangeDisabledTrade3Short = false;
                             }
 
 
@@ -1736,7 +1736,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 ShortTargetChangeToLocationTrade3Short = Close[0];
                                 InShortingRegimineTrade3Short = true;
-                                EngulfOrdinaryShortTargetchangedisableTrade3Shortd = false;
+                                EngulfOrdinaryShortTargetChangeDisabledTrade3Short = false;
                             }
                             #endregion
                             #region yyyy
@@ -1851,7 +1851,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                 LongTargetChangeToLocationTrade3Long = Close[0];
                                                 LongTargetOriginalLocationTrade3Long = Close[0] + (Math.Abs(Open[1] - Close[1]) + Math.Abs(Open[0] - Close[0]));
                                                 InBuyingRegimineTrade3Long = true;
-                                                EngulfOrdinaryLongTargetchangedisableTrade3Shortd = false;
+                                                EngulfOrdinaryLongTargetChangeDisabledTrade3Long = false;
                                                 // This prints the tracked low for the Trade3 long at
                                                 // the moment of entry.
                                                 Print(Times[0][1] + TrackingBarProgressDownTrade3Long.ToString());
@@ -1878,7 +1878,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 changeLongdisableTrade3Long = true;
                                 Draw.Text(this, "Trender Text_921 " + Convert.ToString(CurrentBars[0]), "1", 0, (High[0] + 180 * TickSize));
-                                EngulfOrdinaryLongTargetchangedisableTrade3Shortd = true;
+                                EngulfOrdinaryLongTargetChangeDisabledTrade3Long = true;
                             }
                             #endregion
                             #region ZZZZ
@@ -1904,7 +1904,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 Draw.Text(this, "Trender Text_92 " + Convert.ToString(CurrentBars[0]), "2", 0, (High[0] + 60 * TickSize));
 
-                                EngulfOrdinaryLongTargetchangedisableTrade3Shortd = false;
+                                EngulfOrdinaryLongTargetChangeDisabledTrade3Long = false;
                             }
 
                             if (((LongSequenceViolatingBarTrade3 + 3) == CurrentBars[0]) && UseTargetSwitchingWithZeroTickTargetTHISISMORECONSERVATIVE && (InBuyingRegimineTrade3Long == false))
@@ -1972,7 +1972,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 LongTargetChangeToLocationTrade3Long = Close[0];
                                 InBuyingRegimineTrade3Long = true;
-                                EngulfOrdinaryLongTargetchangedisableTrade3Shortd = false;
+                                EngulfOrdinaryLongTargetChangeDisabledTrade3Long = false;
                             }
                             #endregion
                             #region AAAA
@@ -2088,7 +2088,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                 ShortTargetChangeToLocationTrade4Short = Close[0];
                                                 ShortTargetOriginalLocationTrade4Short = Close[0] - (Math.Abs(Open[1] - Close[1]) + Math.Abs(Open[0] - Close[0]));
                                                 InShortingRegimineTrade4Short = true;
-                                                EngulfOrdinaryShortTargetchangedisableTrade4Shortd = false;
+                                                EngulfOrdinaryShortTargetChangeDisabledTrade4Short = false;
                                             }
                                         }
                                     }
@@ -2114,7 +2114,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 changedisableTrade4Short = true;
                                 Draw.Text(this, "Trender Text_91s " + Convert.ToString(CurrentBars[0]), "1", 0, (Low[0] + -60 * TickSize));
-                                EngulfOrdinaryShortTargetchangedisableTrade4Shortd = true;
+                                EngulfOrdinaryShortTargetChangeDisabledTrade4Short = true;
                             }
                             #endregion
                             #region OOO
@@ -2141,7 +2141,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 Draw.Text(this, "Trender Text_92s " + Convert.ToString(CurrentBars[0]), "2", 0, (Low[0] + -60 * TickSize));
 
-                                EngulfOrdinaryShortTargetchangedisableTrade4Shortd = false;
+                                EngulfOrdinaryShortTargetChangeDisabledTrade4Short = false;
                             }
 
 
@@ -2220,7 +2220,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 ShortTargetChangeToLocationTrade4Short = Close[0];
                                 InShortingRegimineTrade4Short = true;
-                                EngulfOrdinaryShortTargetchangedisableTrade4Shortd = false;
+                                EngulfOrdinaryShortTargetChangeDisabledTrade4Short = false;
                             }
                             #endregion
                             #region VVVV
@@ -2336,7 +2336,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                                 LongTargetChangeToLocationTrade4Long = Close[0];
                                                 LongTargetOriginalLocationTrade4Long = Close[0] + (Math.Abs(Open[1] - Close[1]) + Math.Abs(Open[0] - Close[0]));
                                                 InBuyingRegimineTrade4Long = true;
-                                                EngulfOrdinaryLongTargetchangedisableTrade4Shortd = false;
+                                                EngulfOrdinaryLongTargetChangeDisabledTrade4Long = false;
                                             }
                                         }
                                     }
@@ -2361,7 +2361,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 changeLongdisableTrade4Long = true;
                                 Draw.Text(this, "Trender Text_91 " + Convert.ToString(CurrentBars[0]), "1", 0, (High[0] + 360 * TickSize));
-                                EngulfOrdinaryLongTargetchangedisableTrade4Shortd = true;
+                                EngulfOrdinaryLongTargetChangeDisabledTrade4Long = true;
                             }
                             #endregion
                             #region OOO
@@ -2385,7 +2385,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 Draw.Text(this, "Trender Text_92 " + Convert.ToString(CurrentBars[0]), "2", 0, (High[0] + 60 * TickSize));
 
-                                EngulfOrdinaryLongTargetchangedisableTrade4Shortd = false;
+                                EngulfOrdinaryLongTargetChangeDisabledTrade4Long = false;
                             }
 
                             if (((LongSequenceViolatingBarTrade4 + 3) == CurrentBars[0]) && UseTargetSwitchingWithZeroTickTargetTHISISMORECONSERVATIVE && (InBuyingRegimineTrade4Long == false))
@@ -2453,7 +2453,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 
                                 LongTargetChangeToLocationTrade4Long = Close[0];
                                 InBuyingRegimineTrade4Long = true;
-                                EngulfOrdinaryLongTargetchangedisableTrade4Shortd = false;
+                                EngulfOrdinaryLongTargetChangeDisabledTrade4Long = false;
                             }
                             #endregion
                             #region ZZZZ
