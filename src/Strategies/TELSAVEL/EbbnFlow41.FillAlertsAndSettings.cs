@@ -308,7 +308,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         { get; set; }
 		
 		/// <summary>
-		/// Order 113 places this after settings numbered up to 30 in the same group, not next to
+		/// Order 113 places this after settings numbered up to 90 in the same group, not next to
 		/// Trade1ON.
 		/// </summary>
 		[NinjaScriptPropertyAttribute]

@@ -188,10 +188,6 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         public bool NoMinSinceExitBars
         { get; set; }
 
-        /// <summary>
-        /// The group header is named "5. Select Divert Half Hours", and the leading digit keeps the
-        /// group in sequence after groups 3 and 4 when groups are sorted by name.
-        /// </summary>
         [NinjaScriptProperty]
         [Display(Name = "SelectDivertHalfHours", Description = "SelectDivertHalfHours", Order = 518, GroupName = "Parameters")]
         private bool SelectDivertHalfHours
@@ -201,7 +197,8 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         /// <summary>
         /// There is one flag per half hour, from 0000 to 2330, with Order rising by 10 per slot so
         /// the grid lists them in clock order. For example, Divert0000 is 520, Divert0030 is 530
-        /// and Divert2330 is 1030.
+        /// and Divert2330 is 1030. The group header is named "5. Select Divert Half Hours", and the
+        /// leading digit keeps the group in sequence after groups 3 and 4 when groups are sorted by name.
         /// </summary>
         [NinjaScriptProperty]
         [Display(Name = "Divert0000", Description = "Divert0000", Order = 520, GroupName = "5. Select Divert Half Hours")]

@@ -1167,8 +1167,8 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
                                         ExitShortMIT(0, true, Convert.ToInt32(DefaultQuantity), (RegressionChannel1.Lower[0]), "EngulferS2Target" + TradeNameAppend.ToString(), "EngulferTrade2S" + TradeNameAppend.ToString());
                                         Draw.Text(this, "Trender Text_02022fb " + Convert.ToString(CurrentBars[0]), "s2 new t: " + RegressionChannel1.Lower[0].ToString(), 0, Low[0] - 180 * TickSize);
                                     }
-                                    // This draws under the same tag as the branch above, so only
-                                    // this label is visible on the bar.
+                                    // This draws under Trade1's tag, at the same place as the label
+                                    // above, so it lies over it and replaces a Trade1 label of this bar.
                                     Draw.Text(this, "Trender Text_01012fb " + Convert.ToString(CurrentBars[0]), "s2 new t: " + ShortTargetOriginalLocationTrade2Short.ToString(), 0, Low[0] - 180 * TickSize);
 
                                 }

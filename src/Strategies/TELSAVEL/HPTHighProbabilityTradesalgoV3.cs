@@ -38,15 +38,15 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 		//Declarartions for configure tab - inputs
 		#region Declarations fields configure Inputs - Inputs
 		private LinReg LinReg1;
+		private LinRegIntercept LinRegIntercept1;
+		private LinRegSlope LinRegSlope1;
+		private RegressionChannel RegressionChannelLARGE;
+		private RegressionChannel RegressionChannelSMALL;
 		/// <summary>
 		/// Each variant keeps four fields: the ATM strategy id, the entry order id, a flag set by
 		/// the create callback, and a count of entries taken. An empty order id means no entry for
 		/// that variant is pending.
 		/// </summary>
-		private LinRegIntercept LinRegIntercept1;
-		private LinRegSlope LinRegSlope1;
-		private RegressionChannel RegressionChannelLARGE;
-		private RegressionChannel RegressionChannelSMALL;
 		private string atmCrossUpPlusMoreLongStrategyId = string.Empty;
 		private string orderCrossUpPlusMoreLongId = string.Empty;
 		private bool isatmCrossUpPlusMoreLongStrategyCreated;

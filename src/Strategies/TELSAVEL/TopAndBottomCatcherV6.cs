@@ -379,8 +379,8 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 						// 503.
 						ShortSequenceViolatingBar	= CurrentBars[0];
 						// The price target is ShortTargetChangeToLocation, the close of the signal
-						// bar, which is above the current close once the market has already
-						// fallen. That means the target may sit at or near the market.
+						// bar, which after the squeeze lies below the current close, near where
+						// the short was entered.
 						SetProfitTarget("TopAndBottomCatcherS" + TradeNameAppend, CalculationMode.Price, ShortTargetChangeToLocation, true);
 						    changedisable	=	true;
 
@@ -1231,9 +1231,9 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 					  	 InBuyingRegimine == false
 					    )
 					    {
-							// Unlike the restore branch above, this re-entry target is set even
-							// when a fixed tick target is configured, and it overrides that
-							// target.
+							// Unlike the short side's restore and re-entry, this re-entry target is
+							// set even when a fixed tick target is configured, and it overrides
+							// that target.
 							SetProfitTarget("EngulfBonusTradeL", CalculationMode.Ticks, Math.Abs(Open[1]-Close[1])/TickSize + Math.Abs(Open[0]-Close[0])/TickSize, true);
 							EnterLong(Convert.ToInt32(DefaultQuantity),"EngulfBonusTradeL");
 						    if (TrackingBarProgressDown > Close[4]) TrackingBarProgressDown = Close[4]; 
