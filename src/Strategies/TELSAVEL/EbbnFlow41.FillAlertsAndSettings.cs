@@ -446,9 +446,6 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
 		private int Trade2STOP
 		{ get; set; }
 		
-		/// <summary>
-		/// Unlike its neighbours, this has no Description.
-		/// </summary>
 		[NinjaScriptPropertyAttribute]
 		[Display(Name="OutputID", Order=90, GroupName="Parameters")]
 		private string OutputID

@@ -23,11 +23,6 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
             CurrTakeTradeSHORTLocation, 
             CurrTakeTrade2NDSHORTLocation;
 
-        /// <summary>
-        /// A field with no initializer still starts at 0.0, just like the fields given "= 0". The
-        /// mixed style on this and the other double groups makes no difference to the starting
-        /// state.
-        /// </summary>
         private double 
             UpbarAhigh, 
             UpbarAlow = 0, 
@@ -343,9 +338,6 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         private NinjaTrader.Data.SessionIterator mySessionIterator;
         private int mySessionBeginSwitch = 0;
         private int mySessionEndSwitch = 0;
-        /// <summary>
-        /// Starts false, because a bool field defaults to false without an initializer.
-        /// </summary>
         private bool RealTimeState;
 
         /// <summary>
@@ -359,10 +351,6 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         private double OERcalculation = 0;
         private int OERcalcExecutions = 0;
 
-        /// <summary>
-        /// Null until assigned, because a string field defaults to null rather than to an empty
-        /// string.
-        /// </summary>
         private String PositionForExitEmail;
 
         //Chart Trader Button Panel

@@ -124,8 +124,7 @@ namespace NinjaTrader.NinjaScript.Strategies.TELSAVEL
         { get; set; }
 
         /// <summary>
-        /// The Range attribute keeps this at 1 or more. The attribute order does not matter,
-        /// because Display and Range are read independently.
+        /// The Range attribute keeps this at 1 or more.
         /// </summary>
         [NinjaScriptProperty]
 		[Display(Name = "FreezeCancelifRangeExceeds", Description = "FreezeCancelifRangeExceeds", Order = 470, GroupName = "Parameters")]
